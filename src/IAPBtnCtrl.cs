@@ -1,0 +1,16 @@
+using UniRx;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class IAPBtnCtrl : MonoBehaviour
+{
+    public void ObPurchaseComplete(Product product)
+    {
+        SingletonMonoBehaviour<IAPMgr>.Instance.OnPurchaseComplete(product);
+    }
+
+
+
+}
