@@ -318,3 +318,5 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         return result;
     }
 }
+
+public enum AdType { Big, Fast, GetItem }

@@ -158,3 +158,5 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
         bgmSlider.value = bgmVol;
     }
 }
+
+public enum SfxType { Ui, tap, buy, coin, sell, Reward }

@@ -21,6 +21,8 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
     public static readonly string[] rarityColStr = { "<#F0F0F0>", "<#8DEE6E>", "<#54C7FF>", "<#D398FF>", "<#FF5858>" };
     public static readonly string[] rarityMark = { "", "+", "++", "+++", "++++" };
 
+    public enum WagonActionType { stockUp, defUp, rprUp }
+
     public LangType crntLang;
 
     public CanvasGroup loadingPnl;
@@ -198,3 +200,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
         Debug.Log(parent.name + ":" + list.Count);
     }
 }
+
+public enum LangType { ja, en }
+
+public enum StatsType { Stk, Spd, Def, Rpr, Atw }

@@ -23,7 +23,7 @@ public class LongPressImpl : MonoBehaviour
         btnCoroutine = StartCoroutine( judgelongPress( longPressDuration, btnLongPress ) );
     }
 
-    public void btnLongPress(){
+    public virtual void btnLongPress(){
         Debug.Log( "long pressed." );
     }
     

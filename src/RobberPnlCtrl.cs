@@ -108,7 +108,7 @@ public class RobberPnlCtrl : MonoBehaviour {
 			int pID = UnityEngine.Random.Range(0,SingletonMonoBehaviour<WagonMgr>.Instance.unlockedItemID + 1);
 			int qty = UnityEngine.Random.Range(1,itemQty);
 			str += SingletonMonoBehaviour<DBMgr>.Instance.getItemStr(pID) + " x" + qty + "\n";
-			SingletonMonoBehaviour<WagonMgr>.Instance.addItemQty(pID, qty);
+			SingletonMonoBehaviour<WagonMgr>.Instance.addItemQty(pID, qty, 0);
 		}
 
 		if (UnityEngine.Random.value <= stoneDropRate) {

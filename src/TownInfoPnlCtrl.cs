@@ -15,10 +15,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-using BreakInfinity;
 using System.Numerics;
 
-using UnityEngine.Networking;
 
 
 public class TownInfoPnlCtrl : MonoBehaviour

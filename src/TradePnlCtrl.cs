@@ -11,12 +11,10 @@ using UniRx.Triggers;
 
 using DG.Tweening;
 
-using BreakInfinity;
 using System.Numerics;
 
 using UnityEngine.SceneManagement;
 
-using UnityEngine.Networking;
 
 
 public class TradePnlCtrl : MonoBehaviour
@@ -39,9 +37,9 @@ public class TradePnlCtrl : MonoBehaviour
             this.sellBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
                 int price = this.buyItem(temp);
                 if(price > 0){
-                    AudioMgr.Instance.requestSfx(AudioDB.SfxType.buy);
+                    AudioMgr.Instance.requestSfx(SfxType.buy);
                 }else{
-                    AudioMgr.Instance.requestSfx(AudioDB.SfxType.coin);
+                    AudioMgr.Instance.requestSfx(SfxType.coin);
                 }
             });
         }
@@ -49,7 +47,7 @@ public class TradePnlCtrl : MonoBehaviour
         for(int i=0; i<stockBtns.Count; i++){
             int temp = i;
             this.stockBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
-                AudioMgr.Instance.requestSfx(AudioDB.SfxType.sell);
+                AudioMgr.Instance.requestSfx(SfxType.sell);
                 this.sellItem(this.stockBtns[temp].crntIA.itemID);
             });
         }
@@ -125,7 +123,7 @@ public class TradePnlCtrl : MonoBehaviour
 
     public void closePnl()
     {
-        AudioMgr.Instance.requestSfx(AudioDB.SfxType.tap);
+        AudioMgr.Instance.requestSfx(SfxType.tap);
         this.gameObject.SetActive(false);
     }
 

@@ -55,7 +55,7 @@ public class TravelInfoPnlCtrl : MonoBehaviour
 
     public void closePnl()
     {
-        AudioMgr.Instance.requestSfx(AudioDB.SfxType.tap);
+        AudioMgr.Instance.requestSfx(SfxType.tap);
         initPnl();
     }
 

@@ -11,7 +11,6 @@ using UniRx.Triggers;
 
 using DG.Tweening;
 
-using BreakInfinity;
 using System.Numerics;
 
 using UnityEngine.SceneManagement;
@@ -122,17 +121,17 @@ public class UpgradePnlCtrl : MonoBehaviour
         ugBtns[0].updateBtn(
             WagonMgr.Instance.stockLimit + "<size=7> cap",
             "+20 cap\n "
-            + WagonMgr.Instance.getUpgradeCostStr(GameMgr.WagonActionType.stockUp)
+            + WagonMgr.Instance.getUpgradeCostStr((int)GameMgr.WagonActionType.stockUp)
         );
         ugBtns[1].updateBtn(
             WagonMgr.Instance.baseDef + "<size=7> def",
             "+1 def\n "
-            + WagonMgr.Instance.getUpgradeCostStr(GameMgr.WagonActionType.defUp)
+            + WagonMgr.Instance.getUpgradeCostStr((int)GameMgr.WagonActionType.defUp)
         );
         ugBtns[2].updateBtn(
             WagonMgr.Instance.baseRpr + "<size=7> rpr",
             "+1 rpr\n "
-            + WagonMgr.Instance.getUpgradeCostStr(GameMgr.WagonActionType.rprUp)
+            + WagonMgr.Instance.getUpgradeCostStr((int)GameMgr.WagonActionType.rprUp)
         );
 
         if(WagonMgr.Instance.checkWagonUnlocked(selectedWagonID))
@@ -231,7 +230,7 @@ public class UpgradePnlCtrl : MonoBehaviour
 
     public void closePnl()
     {
-        AudioMgr.Instance.requestSfx(AudioDB.SfxType.tap);
+        AudioMgr.Instance.requestSfx(SfxType.tap);
         this.initPnl();
     }
 
