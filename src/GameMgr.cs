@@ -60,6 +60,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
     void initGameData()
     {
+        SaveMgr.Instance.loadSettingData();
         SaveMgr.Instance.loadLangSetting();
 
         TownMgr.Instance.initTowns();

@@ -190,12 +190,16 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
 	public void saveSettingData()
 	{
 		int slot = 0;
+		tSaveSettingData<float>(slot, "bgmVol", AudioMgr.Instance.bgmVol);
+		tSaveSettingData<float>(slot, "soundVol", AudioMgr.Instance.soundVol);
 	}
 
 	public void loadSettingData()
 	{
 		int slot = 0;
 		tLoadData<LangType>(slot, "crntLang", out GameMgr.Instance.crntLang, LangType.ja);
+		tLoadData<float>(slot, "bgmVol", out AudioMgr.Instance.bgmVol, AudioMgr.Instance.bgmVol);
+		tLoadData<float>(slot, "soundVol", out AudioMgr.Instance.soundVol, AudioMgr.Instance.soundVol);
 	}
 
 	public void saveReviewFlag()

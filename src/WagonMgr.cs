@@ -1146,6 +1146,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 			wagonList [i].updateWagonStats ();
 		}
 
+		this.updateStockTotal ();
 		this.updateStockNum ();
 		this.updateIdleMoney ();
 	}

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SaveTests : GameTest
@@ -21,5 +23,34 @@ public class SaveTests : GameTest
         Assert.Equal(4, loaded.stickList[0].stickID);
         Assert.Equal(1, loaded.stickList[0].rarity);
         Assert.Equal(new[] { 0, 6, 0, 0, 9 }, loaded.stickList[0].exStats);
+    }
+
+    [Fact]
+    public void VolumesAreKeptAcrossARestart()
+    {
+        StartMain();
+        Player.Click("HUD/settingBtn");
+        Player.Slide("settingPnl/bgmSlider", 0.2f);
+        Player.Slide("settingPnl/soundSlider", 0.8f);
+
+        Restart();
+        Assert.Contains("sound: bgm (volume 0.2)", log.ToString());
+        Player.Click("HUD/settingBtn");
+        Assert.Equal(0.2f, Player.Get<Slider>("settingPnl/bgmSlider").value);
+        Assert.Equal(0.8f, Player.Get<Slider>("settingPnl/soundSlider").value);
+    }
+
+    [Fact]
+    public void AContinuedGameShowsTheStockItHolds()
+    {
+        StartMain();
+        Player.Click("helpPnl/closeBtn");
+        Player.Click("HUD/tradeBtn");
+        Player.Click("tradePnl/unitTglParent/1");
+        Player.Click("tradePnl/sellBtnParent/0");
+        Player.Wait(10.5f);  // the autosave
+
+        Restart();
+        Assert.StartsWith("10<", Player.Text("HUD/stockTMP"));
     }
 }
