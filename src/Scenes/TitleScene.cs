@@ -20,7 +20,8 @@ public static class TitleScene
             title.langTgl.Add(MainScene.Make<Toggle>(i.ToString(), tgls));
             MainScene.Tmp("label", title.langTgl[i].transform, langs[i]);
         }
-        foreach (Toggle tgl in title.langTgl) MainScene.OneOf(tgl, title.langTgl);
+        ToggleGroup langGroup = tgls.gameObject.AddComponent<ToggleGroup>();
+        foreach (Toggle tgl in title.langTgl) tgl.group = langGroup;
         title.wagonImg = MainScene.Make<Image>("wagonImg", null);
         title.wagonImg.gameObject.AddComponent<Button>().onClick.AddListener(title.moveWagon);
         title.infoTMP = MainScene.Tmp("infoTMP", null);

@@ -107,14 +107,29 @@ namespace UnityEngine.UI
 
         [SerializeField] bool m_IsOn;
         public ToggleEvent onValueChanged = new ToggleEvent();
+        ToggleGroup m_Group;
 
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set
+            {
+                if (m_Group != null) m_Group.toggles.Remove(this);
+                m_Group = value;
+                if (value != null) value.toggles.Add(this);
+            }
+        }
+
+        // In a group, turning one on turns the others off, and the one that is on stays on.
         public bool isOn
         {
             get { return m_IsOn; }
             set
             {
                 if (m_IsOn == value) return;
+                if (!value && m_Group != null && !m_Group.toggles.Exists(t => t != this && t.m_IsOn)) return;
                 m_IsOn = value;
+                if (value && m_Group != null) foreach (Toggle t in m_Group.toggles.ToArray()) if (t != this) t.isOn = false;
                 onValueChanged.Invoke(value);
             }
         }
@@ -123,6 +138,11 @@ namespace UnityEngine.UI
         {
             if (isActiveAndEnabled && IsInteractable()) isOn = !isOn;
         }
+    }
+
+    public class ToggleGroup : UIBehaviour
+    {
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 
     public class Slider : Selectable
