@@ -239,13 +239,18 @@ namespace UnityEngine
             Toggle tg = g.GetComponent<Toggle>();
             if (tg) s += tg.isOn ? " [x]" : " [ ]";
             Slider sl = g.GetComponent<Slider>();
-            if (sl) s += " = " + sl.value.ToString("0.###", CultureInfo.InvariantCulture);
+            if (sl) s += " = " + Num(sl.value, "0.###");
+            Vector3 p = g.transform.localPosition, k = g.transform.localScale;
+            if (p.x != 0 || p.y != 0) s += " at (" + Num(p.x, "0.#") + ", " + Num(p.y, "0.#") + ")";
+            if (k.x != 1 || k.y != 1) s += " scale " + (k.x == k.y ? Num(k.x, "0.###") : "(" + Num(k.x, "0.###") + ", " + Num(k.y, "0.###") + ")");
             Selectable sel = g.GetComponent<Selectable>();
             if (g.GetComponent<Button>()) s += " (button)";
             if (sel && !sel.IsInteractable()) s += " (disabled)";
             else if (!sel && g.comps.Any(c => c is IPointerDownHandler || c is IPointerUpHandler || c is IPointerClickHandler)) s += " (tap)";
             return s;
         }
+
+        static string Num(float v, string format) { return v.ToString(format, CultureInfo.InvariantCulture); }
 
         // ---- the command loop
 
