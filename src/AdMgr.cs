@@ -163,6 +163,8 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
             interstitialAd.Destroy();
         }
         AdmobRequestInterstitial();
+
+        SingletonMonoBehaviour<WagonMgr>.Instance.showInterstitialPnl(true);  // the destroyed ad's close event never comes
     }
     private AdRequest createAdmobAdRequest()
     {
@@ -190,7 +192,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         if (!Advertisement.IsReady(INTEGRATION_ID))
         {
             Debug.Log(string.Format("Ads not ready for zone '{0}'", INTEGRATION_ID));
-            result = false;
+            return false;
         }
 
         var options = new ShowOptions { resultCallback = HandleUnityAdsResult };

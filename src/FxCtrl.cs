@@ -112,7 +112,7 @@ public class FxCtrl : MonoBehaviour {
             // view plane. 90 degrees moves along camera up.
             Vector3 onPlaneAxis = Quaternion.AngleAxis( shakeAngle, cam.transform.forward ) * cam.transform.right;
 
-            cam.transform.position = cam.transform.position +onPlaneAxis.normalized *shakeOffset;
+            cam.transform.position = camInitPos +onPlaneAxis.normalized *shakeOffset;
         }
     }
 

@@ -15,14 +15,13 @@ public class LogTextCtrl : MonoBehaviour {
 
 	public void Log( string str, float duration = 0.2f ){
 		if( duration < 0f ){ duration = 0f; }
-		// Shifts every line up one slot, dropping the oldest. The newest string is stored but its
-		// text is left empty.
+		// Shifts every line up one slot, dropping the oldest, and shows the newest string last.
 		for( int i=0; i<logNum-1; i++ ){
 			logStrings[i] = logStrings[i+1];
 			logUIText[i].text = logStrings[i];
 		}
 		logStrings[ logNum-1 ] = str;
-		logUIText[ logNum-1 ].text = string.Empty;
+		logUIText[ logNum-1 ].text = str;
 	}
 
 	public void clearLog(){

@@ -16,9 +16,10 @@ public class PopupUGUICtrl : MonoBehaviour
     public void setPopup(string str, float delay = 0)
     {
         thisTMP.SetText(str);
-        // Punch, fade and drift run together; the sequence lasts initLifeTime (1 s), fades only to
-        // alpha 0.3, then destroys the popup.
+        // After delay, punch, fade and drift run together; they last initLifeTime (1 s), fade only
+        // to alpha 0.3, then destroy the popup.
         DOTween.Sequence()
+            .AppendInterval(delay)
             .Append(transform.DOPunchScale(Vector3.one * 0.5f, 0.2f, 10))
             .Join(thisTMP.DOFade(0.3f, initLifeTime).SetEase(Ease.InExpo))
             .Join(transform.DOLocalMove(transform.localPosition + (Vector3)targetPos, initLifeTime).SetEase(Ease.OutCubic))

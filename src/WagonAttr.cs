@@ -70,7 +70,7 @@ public class WagonAttr
 
   public void setStick(StickAttr sa)
   {
-    if (stickList.Count >= GameMgr.maxStickNum)
+    if (stickList.Count >= stickCap)
     {
       Debug.Log("max stick num:" + stickList.Count);
       return;

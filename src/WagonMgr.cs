@@ -331,7 +331,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public void doBigWagon(){  // クリスタル消費した大バフ
-		this.bonusStockNum = MaxStock;
+		this.bonusStockNum = MaxStock - this.bonusStockNum;
 		updateStockNum ();
 		this.mainWagon.isBig.Value = true;
 		if (cBigWagon != null) {
@@ -613,10 +613,10 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 				this.traderLv.Value++;
 				expNum.Value = 0;
 				consumeMoney (nextCost);
+				checkUnlock (beforeLv, this.traderLv.Value);
 			} else {
 				SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl ("Trader Lv is max.");
 			}
-			checkUnlock (beforeLv, this.traderLv.Value);
 			updateIdleMoney ();
 		} else {
 			return false;
@@ -1081,7 +1081,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public void setStickToWagon(int wagonID, int StickIndex){  // StickSelPnl
-		if (wagonList [wagonID].stickList.Count >= GameMgr.maxStickNum) {  // 杖が満杯の場合
+		if (wagonList [wagonID].stickList.Count >= wagonList [wagonID].stickCap) {  // 杖が満杯の場合
 			return;  
 		}
 		wagonList [wagonID].setStick (newStickList[StickIndex]);

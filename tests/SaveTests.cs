@@ -8,7 +8,7 @@ public class SaveTests : GameTest
     [Fact]
     public void WagonWithCrewAndStickerComesBackFromTheSave()
     {
-        WagonAttr wagon = new WagonAttr { wagonUID = 3, crntTown = 5, crewCap = 2 };
+        WagonAttr wagon = new WagonAttr { wagonUID = 3, crntTown = 5, crewCap = 2, stickCap = 1 };
         wagon.setCrew(new CrewAttr { crewID = 7, rarity = 2, exStats = new[] { 1, 2, 3, 4, 5 } });
         wagon.setStick(new StickAttr { stickID = 4, rarity = 1, exStats = new[] { 0, 6, 0, 0, 9 } });
 

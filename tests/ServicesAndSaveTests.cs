@@ -58,6 +58,8 @@ public class ServicesAndSaveTests : GameTest
         Assert.Equal(0, Stones());
         Assert.EndsWith("/ 60", Player.Text("HUD/stockTMP"));
         Assert.Contains("Cap x2 <size=140%>05:00", Player.Text("HUD/bonusTMP"));
+        Player.Gui("Big");  // again while it runs: still twice the capacity
+        Assert.EndsWith("/ 60", Player.Text("HUD/stockTMP"));
     }
 
     [Fact]
@@ -261,6 +263,10 @@ public class ServicesAndSaveTests : GameTest
         Assert.Equal(new List<int> { 10, 0, 30 }, row._priceList);
         Assert.Contains("Failed To Convert _uid string: x1", log.ToString());
         Assert.Contains("Failed To Convert _priceList string: x", log.ToString());
+        Assert.Equal("町|Town", row.GetStringData("name"));  // list columns read back as the sheet writes them
+        Assert.Equal("10,0,30", row[4]);
+        Assert.Equal("リンゴ|Apple", Google2u.ItemData.Instance.Rows[0][2]);
+        Assert.Equal("ボロワゴン|Used wagon", Google2u.WagonData.Instance.Rows[0].GetStringData("name"));
 
         StartMain();
         Assert.Equal("---", DBMgr.Instance.getStr("noSuchKey"));

@@ -245,6 +245,8 @@ public class WagonCrewEventTests : GameTest
         Assert.Equal("Sticker list is full.", Msg);
         Assert.Equal(3, W.getWagon(12).stickList.Count);
         Assert.Equal(4, W.newStickList.Count);
+        for (int i = 0; i < 2; i++) W.setStickToWagon(1, 0);  // wagon 1: one sticker slot
+        Assert.Single(W.getWagon(1).stickList);
     }
 
     [Fact]

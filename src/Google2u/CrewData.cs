@@ -119,7 +119,7 @@ namespace Google2u
 					value = _spriteID.ToString();
 					break;
 				case 2:
-					value = this._job.ToString();
+					value = string.Join("|", this._job);
 					break;
 				case 3:
 					value = _stock.ToString();
@@ -158,7 +158,7 @@ namespace Google2u
 					value = _spriteID.ToString();
 					break;
 				case "job":
-					value = this._job.ToString();
+					value = string.Join("|", this._job);
 					break;
 				case "stock":
 					value = _stock.ToString();
@@ -186,7 +186,7 @@ namespace Google2u
 			string output = string.Empty;
 			output+= "{uid : " + _uid.ToString() + "} ";
 			output+= "{spriteID : " + _spriteID.ToString() + "} ";
-			output+= "{job : " + this._job.ToString()+ "} ";
+			output+= "{job : " + string.Join("|", this._job)+ "} ";
 			output+= "{stock : " + _stock.ToString() + "} ";
 			output+= "{speed : " + _speed.ToString() + "} ";
 			output+= "{defence : " + _defence.ToString() + "} ";

@@ -93,7 +93,7 @@ namespace Google2u
 					break;
 		
 				case 2:
-						s_return = _name.ToString ( );
+						s_return = string.Join ( "|", _name );
 					break;
 		
                 default:
@@ -117,7 +117,7 @@ namespace Google2u
 					break;
 		
 				case "name":
-						s_return = _name.ToString ( );
+						s_return = string.Join ( "|", _name );
 					break;
 		
                 default:
@@ -131,7 +131,7 @@ namespace Google2u
 			string s_return = string.Empty;
 			s_return = s_return + "{uid : " + _uid.ToString ( ) + "} ";
 			s_return = s_return + "{spriteID : " + _spriteID.ToString ( ) + "} ";
-			s_return = s_return + "{name : " + _name.ToString ( ) + "} ";
+			s_return = s_return + "{name : " + string.Join ( "|", _name ) + "} ";
 			return s_return;
 		}
 	}

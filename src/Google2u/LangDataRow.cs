@@ -56,7 +56,7 @@ namespace Google2u
                     ret = _uid.ToString();
                     break;
                 case 1:
-                    ret = _name.ToString();
+                    ret = string.Join("|", _name);
                     break;
             }
             
@@ -73,7 +73,7 @@ namespace Google2u
                     ret = _uid.ToString();
                     break;
                 case "name":
-                    ret = _name.ToString();
+                    ret = string.Join("|", _name);
                     break;
             }
             
@@ -84,7 +84,7 @@ namespace Google2u
         {
             string ret = string.Empty;
             ret += "{uid : " + _uid.ToString() + "} ";
-            ret += "{name : " + _name.ToString() + "} ";
+            ret += "{name : " + string.Join("|", _name) + "} ";
             return ret;
         }
     }

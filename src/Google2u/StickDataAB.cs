@@ -145,7 +145,7 @@ namespace Google2u
 					break;
 		
 				case 2:
-						s_return = _name.ToString ( );
+						s_return = string.Join ( "|", _name );
 					break;
 		
 				case 3:
@@ -189,7 +189,7 @@ namespace Google2u
 					break;
 		
 				case "name":
-						s_return = _name.ToString ( );
+						s_return = string.Join ( "|", _name );
 					break;
 		
 				case "stock":
@@ -223,7 +223,7 @@ namespace Google2u
 			string s_return = string.Empty;
 			s_return = s_return + "{uid : " + _uid.ToString ( ) + "} ";
 			s_return = s_return + "{spriteID : " + _spriteID.ToString ( ) + "} ";
-			s_return = s_return + "{name : " + _name.ToString ( ) + "} ";
+			s_return = s_return + "{name : " + string.Join ( "|", _name ) + "} ";
 			s_return = s_return + "{stock : " + _stock.ToString ( ) + "} ";
 			s_return = s_return + "{speed : " + _speed.ToString ( ) + "} ";
 			s_return = s_return + "{defence : " + _defence.ToString ( ) + "} ";

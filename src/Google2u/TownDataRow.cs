@@ -94,13 +94,13 @@ namespace Google2u {
                     retVal = _spriteID.ToString ();
                     break;
                 case 2:
-                    retVal = _name.ToString ();
+                    retVal = string.Join ("|", _name);
                     break;
                 case 3:
-                    retVal = _des.ToString ();
+                    retVal = string.Join ("|", _des);
                     break;
                 case 4:
-                    retVal = _priceList.ToString ();
+                    retVal = string.Join (",", _priceList);
                     break;
             }
             return retVal;
@@ -118,13 +118,13 @@ namespace Google2u {
                     retVal = _spriteID.ToString ();
                     break;
                 case "name":
-                    retVal = _name.ToString ();
+                    retVal = string.Join ("|", _name);
                     break;
                 case "des":
-                    retVal = _des.ToString ();
+                    retVal = string.Join ("|", _des);
                     break;
                 case "priceList":
-                    retVal = _priceList.ToString ();
+                    retVal = string.Join (",", _priceList);
                     break;
             }
         return retVal;
@@ -134,9 +134,9 @@ namespace Google2u {
             string retVal = string.Empty;
             retVal += "{uid : " + _uid.ToString() + "} ";
             retVal += "{spriteID : " + _spriteID.ToString() + "} ";
-            retVal += "{name : " + _name.ToString() + "} ";
-            retVal += "{des : " + _des.ToString() + "} ";
-            retVal += "{priceList : " + _priceList.ToString() + "} ";
+            retVal += "{name : " + string.Join("|", _name) + "} ";
+            retVal += "{des : " + string.Join("|", _des) + "} ";
+            retVal += "{priceList : " + string.Join(",", _priceList) + "} ";
             return retVal.ToString();
         }
     }

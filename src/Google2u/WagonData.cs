@@ -153,7 +153,7 @@ namespace Google2u
 				break;
 						
 			case (2):
-				thenStringData = _name.ToString();
+				thenStringData = string.Join("|", _name);
 				break;
 						
 			case (3):
@@ -198,7 +198,7 @@ namespace Google2u
 				break;
 						
 			case "name":
-				thenStringData = _name.ToString();
+				thenStringData = string.Join("|", _name);
 				break;
 						
 			case "spd":
@@ -231,7 +231,7 @@ namespace Google2u
 			string strRet = string.Empty;
 			strRet = strRet + "{uid : " + _uid.ToString() + "} ";
 			strRet = strRet + "{spriteID : " + _spriteID.ToString() + "} ";
-			strRet = strRet + "{name : " + _name.ToString() + "} ";
+			strRet = strRet + "{name : " + string.Join("|", _name) + "} ";
 			strRet = strRet + "{spd : " + _spd.ToString() + "} ";
 			strRet = strRet + "{crewCap : " + _crewCap.ToString() + "} ";
 			strRet = strRet + "{stickCap : " + _stickCap.ToString() + "} ";
