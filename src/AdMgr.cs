@@ -48,10 +48,10 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
                 switch (adBtn.adType)
                 {
                     case AdType.Big:
-                        SingletonMonoBehaviour<WagonMgr>.Instance.showBigWagonEventPnl();
+                        WagonMgr.Instance.showBigWagonEventPnl();
                         break;
                     case AdType.Fast:
-                        SingletonMonoBehaviour<WagonMgr>.Instance.showFastWagonEventPnl();
+                        WagonMgr.Instance.showFastWagonEventPnl();
                         break;
                 }
                 adBtn.initBtn();
@@ -71,10 +71,10 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         switch (adType)
         {
             case AdType.Big:
-                myDes = SingletonMonoBehaviour<DBMgr>.Instance.getStr("moreCap");
+                myDes = DBMgr.Instance.getStr("moreCap");
                 break;
             case AdType.Fast:
-                myDes = SingletonMonoBehaviour<DBMgr>.Instance.getStr("spdUp");
+                myDes = DBMgr.Instance.getStr("spdUp");
                 break;
         }
 
@@ -134,7 +134,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         }
         else
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.showInterstitialPnl(false);
+            WagonMgr.Instance.showInterstitialPnl(false);
         }
     }
 
@@ -146,7 +146,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         }
         AdmobRequestInterstitial();
 
-        SingletonMonoBehaviour<WagonMgr>.Instance.showInterstitialPnl(true);
+        WagonMgr.Instance.showInterstitialPnl(true);
     }
     void HandleInterstitialFailedToLoad(object sender, System.EventArgs args)
     {
@@ -164,7 +164,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         }
         AdmobRequestInterstitial();
 
-        SingletonMonoBehaviour<WagonMgr>.Instance.showInterstitialPnl(true);  // the destroyed ad's close event never comes
+        WagonMgr.Instance.showInterstitialPnl(true);  // the destroyed ad's close event never comes
     }
     private AdRequest createAdmobAdRequest()
     {
@@ -279,10 +279,10 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
         switch (crntAdType)
         {
             case AdType.Big:
-                SingletonMonoBehaviour<WagonMgr>.Instance.doBigWagon();
+                WagonMgr.Instance.doBigWagon();
                 break;
             case AdType.Fast:
-                SingletonMonoBehaviour<WagonMgr>.Instance.doFastWagon();
+                WagonMgr.Instance.doFastWagon();
                 break;
         }
     }

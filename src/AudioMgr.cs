@@ -48,7 +48,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
                 playSfx(x);
             });
 
-        SingletonMonoBehaviour<GameMgr>.Instance.OnGameStarted
+        GameMgr.Instance.OnGameStarted
             .Subscribe(x => 
             {
                 playBGM(0, true);
@@ -143,12 +143,12 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
 
     public void saveBgmVol()
     {
-        SingletonMonoBehaviour<SaveMgr>.Instance.saveSettingData();
+        SaveMgr.Instance.saveSettingData();
     }
 
     public void saveSoundVol()
     {
-        SingletonMonoBehaviour<SaveMgr>.Instance.saveSettingData();
+        SaveMgr.Instance.saveSettingData();
         requestSfx(0);
     }
 

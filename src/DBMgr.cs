@@ -19,7 +19,7 @@ public class DBMgr : SingletonMonoBehaviour<DBMgr>
 
     public string getItemName(int id)
     {
-        return ItemData.Instance.Rows[id]._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
+        return ItemData.Instance.Rows[id]._name[GameMgr.Instance.getLangIndex()];
     }
 
     public string getItemStr(int id)
@@ -49,7 +49,7 @@ public class DBMgr : SingletonMonoBehaviour<DBMgr>
 
     public string getTownDes(int id)
     {
-        return TownData.Instance.Rows[id]._des[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
+        return TownData.Instance.Rows[id]._des[GameMgr.Instance.getLangIndex()];
     }
 
     public Sprite getWagonEventIcon(int eventID)
@@ -76,7 +76,7 @@ public class DBMgr : SingletonMonoBehaviour<DBMgr>
             return "---";
         }
 
-        string result = myLang._name[SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex()];
+        string result = myLang._name[GameMgr.Instance.getLangIndex()];
 
         return result;
     }

@@ -42,51 +42,51 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
     {
         if (GUI.Button(new Rect(w * 0f, h * 0.9f, w * 0.2f, h * 0.05f), "fastTravel", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.mainWagon.completeMainWagon();
+            WagonMgr.Instance.mainWagon.completeMainWagon();
         }
         if (GUI.Button(new Rect(w * 0.2f, h * 0.9f, w * 0.2f, h * 0.05f), "nextLv", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.addExp(SingletonMonoBehaviour<WagonMgr>.Instance.getNextExp());
-            SingletonMonoBehaviour<WagonMgr>.Instance.addMoney(SingletonMonoBehaviour<WagonMgr>.Instance.getNextLvupCost());
+            WagonMgr.Instance.addExp(WagonMgr.Instance.getNextExp());
+            WagonMgr.Instance.addMoney(WagonMgr.Instance.getNextLvupCost());
         }
         if (GUI.Button(new Rect(w * 0.4f, h * 0.9f, w * 0.2f, h * 0.05f), "idleMoney", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.addIdleMoney(SingletonMonoBehaviour<WagonMgr>.Instance.getIdleMoneyLimit());
+            WagonMgr.Instance.addIdleMoney(WagonMgr.Instance.getIdleMoneyLimit());
         }
         if (GUI.Button(new Rect(w * 0.6f, h * 0.9f, w * 0.2f, h * 0.05f), "itemFlag", guiStyle))//全アイテム発見テスト
         {
-            for (int i = 0; i <= SingletonMonoBehaviour<TownMgr>.Instance.unlockedTownID; i++)
+            for (int i = 0; i <= TownMgr.Instance.unlockedTownID; i++)
             {
-                for (int j = 0; j <= SingletonMonoBehaviour<WagonMgr>.Instance.unlockedItemID; j++)
+                for (int j = 0; j <= WagonMgr.Instance.unlockedItemID; j++)
                 {
-                    SingletonMonoBehaviour<TownMgr>.Instance.townList[i].itemFlagList[j] = true;
+                    TownMgr.Instance.townList[i].itemFlagList[j] = true;
                 }
             }
 
         }
         if (GUI.Button(new Rect(w * 0.8f, h * 0.9f, w * 0.2f, h * 0.05f), "stone", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.addStone(100);
+            WagonMgr.Instance.addStone(100);
         }
         if (GUI.Button(new Rect(w * 0f, h * 0.95f, w * 0.2f, h * 0.05f), "Big", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.doBigWagon();
+            WagonMgr.Instance.doBigWagon();
         }
         if (GUI.Button(new Rect(w * 0.2f, h * 0.95f, w * 0.2f, h * 0.05f), "Fast", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.doFastWagon();
+            WagonMgr.Instance.doFastWagon();
         }
         if (GUI.Button(new Rect(w * 0.4f, h * 0.95f, w * 0.2f, h * 0.05f), "interstitial", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.showInterstitialPnl(false);
+            WagonMgr.Instance.showInterstitialPnl(false);
         } 
         if (GUI.Button(new Rect(w * 0.6f, h * 0.95f, w * 0.2f, h * 0.05f), "Robber", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.setRandomEvent(0f, 1f, 0);
+            WagonMgr.Instance.setRandomEvent(0f, 1f, 0);
         }
         if (GUI.Button(new Rect(w * 0.8f, h * 0.95f, w * 0.2f, h * 0.05f), "Repair", guiStyle))
         {
-            SingletonMonoBehaviour<WagonMgr>.Instance.setRandomEvent(0f, 1f, 1);
+            WagonMgr.Instance.setRandomEvent(0f, 1f, 1);
         }
     }
 
@@ -94,14 +94,14 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
     {
         if (GUI.Button(new Rect(w * 0f, h * 0.05f, w * 0.2f, h * 0.05f), "delete\nSaveData", guiStyle))
         {
-            SingletonMonoBehaviour<SaveMgr>.Instance.deleteAllSaveData();
-            SingletonMonoBehaviour<GameMgr>.Instance.quitApp();
+            SaveMgr.Instance.deleteAllSaveData();
+            GameMgr.Instance.quitApp();
         }
 
         if (GUI.Button(new Rect(w * 0.2f, h * 0.05f, w * 0.2f, h * 0.05f), "banner\n" + bannerIsOn, guiStyle))
         {
             bannerIsOn = !bannerIsOn;
-            SingletonMonoBehaviour<AdMgr>.Instance.showAdmobBanner(bannerIsOn);
+            AdMgr.Instance.showAdmobBanner(bannerIsOn);
         }
         if (GUI.Button(new Rect(w * 0.4f, h * 0.05f, w * 0.2f, h * 0.05f), "", guiStyle))
         {
@@ -115,18 +115,18 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
         }
         if (GUI.Button(new Rect(w * 0f, h * 0.1f, w * 0.2f, h * 0.05f), "allItemFlag", guiStyle))//全アイテム発見テスト
         {
-            for (int i = 0; i < SingletonMonoBehaviour<TownMgr>.Instance.townList.Count; i++)
+            for (int i = 0; i < TownMgr.Instance.townList.Count; i++)
             {
-                for (int j = 0; j < SingletonMonoBehaviour<TownMgr>.Instance.townList[i].itemFlagList.Length; j++)
+                for (int j = 0; j < TownMgr.Instance.townList[i].itemFlagList.Length; j++)
                 {
-                    SingletonMonoBehaviour<TownMgr>.Instance.townList[i].itemFlagList[j] = true;
+                    TownMgr.Instance.townList[i].itemFlagList[j] = true;
                 }
             }
 
         }
         if (GUI.Button(new Rect(w * 0.2f, h * 0.1f, w * 0.2f, h * 0.05f), "GoldBox", guiStyle))
         {
-            SingletonMonoBehaviour<EntityMgr>.Instance.createGoldBox( 999, Vector2.zero);
+            EntityMgr.Instance.createGoldBox( 999, Vector2.zero);
         }
         if (GUI.Button(new Rect(w * 0.4f, h * 0.1f, w * 0.2f, h * 0.05f), "", guiStyle))
         {
@@ -138,7 +138,7 @@ public class DebugMgr : SingletonMonoBehaviour<DebugMgr>
         }
         if (GUI.Button(new Rect(w * 0.8f, h * 0.1f, w * 0.2f, h * 0.05f), "stoneData", guiStyle))
         {
-            SingletonMonoBehaviour<SaveMgr>.Instance.referRxSaveData<int>("stoneNum");
+            SaveMgr.Instance.referRxSaveData<int>("stoneNum");
         }
     }
 

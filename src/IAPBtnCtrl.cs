@@ -8,7 +8,7 @@ public class IAPBtnCtrl : MonoBehaviour
 {
     public void ObPurchaseComplete(Product product)
     {
-        SingletonMonoBehaviour<IAPMgr>.Instance.OnPurchaseComplete(product);
+        IAPMgr.Instance.OnPurchaseComplete(product);
     }
 
 

@@ -17,9 +17,9 @@ public class IAPPnlCtrl : MonoBehaviour {
 
 	public void setPnl(){
 		gameObject.SetActive(true);
-		labelTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("inAppPurchase"));
+		labelTMP.SetText(DBMgr.Instance.getStr("inAppPurchase"));
 		for (int i = 0; i < buyBtnTMPs.Count; i++) {
-			buyBtnTMPs[i].SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("buy"));
+			buyBtnTMPs[i].SetText(DBMgr.Instance.getStr("buy"));
 		}
 	}
 

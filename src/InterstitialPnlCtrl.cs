@@ -17,20 +17,20 @@ public class InterstitialPnlCtrl : MonoBehaviour {
         gameObject.SetActive(true);
         int gold = 0;
         if (success) {
-            gold = SingletonMonoBehaviour<WagonMgr>.Instance.traderLv.Value * 200;
-            SingletonMonoBehaviour<WagonMgr>.Instance.addMoney(gold);
-            msgTMP.SetText(string.Format(SingletonMonoBehaviour<DBMgr>.Instance.getStr("adSponser"), gold));
+            gold = WagonMgr.Instance.traderLv.Value * 200;
+            WagonMgr.Instance.addMoney(gold);
+            msgTMP.SetText(string.Format(DBMgr.Instance.getStr("adSponser"), gold));
         }
         else {
-            gold = SingletonMonoBehaviour<WagonMgr>.Instance.traderLv.Value * 10;
-            SingletonMonoBehaviour<WagonMgr>.Instance.addMoney(gold);
-            msgTMP.SetText(string.Format(SingletonMonoBehaviour<DBMgr>.Instance.getStr("foundMoney"), gold));
+            gold = WagonMgr.Instance.traderLv.Value * 10;
+            WagonMgr.Instance.addMoney(gold);
+            msgTMP.SetText(string.Format(DBMgr.Instance.getStr("foundMoney"), gold));
         }
 	}
 
 	public void closePnl(){
 		initPnl();
-        SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+        WagonMgr.Instance.resumeWagon();
     }
 
 }

@@ -32,12 +32,12 @@ public class LvUpPnlCtrl : MonoBehaviour {
 	}
 
 	public void lvUpBtnPressed(){
-		bool do_lvup = SingletonMonoBehaviour<WagonMgr>.Instance.lvupTrader();
+		bool do_lvup = WagonMgr.Instance.lvupTrader();
 		if (do_lvup) {
 			closePnl();
 		}
 		else{
-			SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("noMoney"));
+			WagonMgr.Instance.showMsgPnl(DBMgr.Instance.getStr("noMoney"));
 		}
 	}
 }

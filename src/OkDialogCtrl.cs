@@ -65,6 +65,6 @@ public class OkDialogCtrl : MonoBehaviour {
 		thisCG.blocksRaycasts = false;
 		thisCG.DOFade( 0f, fadetime );
 		yield return new WaitForSeconds( fadetime );
-		SingletonMonoBehaviour<EntityMgr>.Instance.destroyDialog( gameObject );
+		EntityMgr.Instance.destroyDialog( gameObject );
 	}
 }

@@ -34,7 +34,7 @@ public class ReloadBtnCtrl : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	{
 		btnIsPressed = false;
 		if (!btnIsLongPressed) {
-			SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("longPressToReload"));
+			WagonMgr.Instance.showMsgPnl(DBMgr.Instance.getStr("longPressToReload"));
 		}
 		btnIsLongPressed = false;
 		timerBar.value = 0.0f;

@@ -32,14 +32,14 @@ public class RepairPnlCtrl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		giveupBtn.OnClickAsObservable().Subscribe(_ => {
-			SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+			WagonMgr.Instance.resumeWagon();
 			closePnl();
 		});
 
 		tapBtn.OnClickAsObservable().Subscribe(_ => tapBtnPressed());
-		giveUpTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("giveUp"));
-		eventMsgTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("breakDown"));
-		tapTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("tap"));
+		giveUpTMP.SetText(DBMgr.Instance.getStr("giveUp"));
+		eventMsgTMP.SetText(DBMgr.Instance.getStr("breakDown"));
+		tapTMP.SetText(DBMgr.Instance.getStr("tap"));
 	}
 
     public void initPnl(){
@@ -48,18 +48,18 @@ public class RepairPnlCtrl : MonoBehaviour {
 
 	public void setPnl(int wagonID, int repairLv, float extraTime = 0){
 
-		wagonMHP = 10 + SingletonMonoBehaviour<WagonMgr>.Instance.traderLv.Value * 5;
+		wagonMHP = 10 + WagonMgr.Instance.traderLv.Value * 5;
 		crntRepairLv = repairLv;
 		wagonMHP = Mathf.CeilToInt(wagonMHP * rprCoef[crntRepairLv]);
 
 
-		if (UnityEngine.Random.value < SingletonMonoBehaviour<WagonMgr>.Instance.chanceRate) {
+		if (UnityEngine.Random.value < WagonMgr.Instance.chanceRate) {
 			goldBoxRate = 1.0f;
 			goldBoxTMP.gameObject.SetActive(true);
-			goldBoxTMP.SetText("<sprite=17><size=40%>\n" + SingletonMonoBehaviour<DBMgr>.Instance.getStr("goldenBox100"));
+			goldBoxTMP.SetText("<sprite=17><size=40%>\n" + DBMgr.Instance.getStr("goldenBox100"));
 		}
 		else{
-			goldBoxRate = UnityEngine.Random.Range(0.0f, SingletonMonoBehaviour<WagonMgr>.Instance.dropRate);
+			goldBoxRate = UnityEngine.Random.Range(0.0f, WagonMgr.Instance.dropRate);
 			goldBoxTMP.gameObject.SetActive(false);
 		}
 
@@ -67,8 +67,8 @@ public class RepairPnlCtrl : MonoBehaviour {
 		hpBar.maxValue = wagonMHP;
 		hpBar.value = wagonCHP;
 		hpTMP.SetText(wagonCHP + "/" + wagonMHP);
-		wagonImg.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getIconSpr(SingletonMonoBehaviour<WagonMgr>.Instance.mainWagon.thisWA.spriteID);
-		wagonRepair = SingletonMonoBehaviour<WagonMgr>.Instance.getMainWagonRepair();
+		wagonImg.sprite = DBMgr.Instance.getIconSpr(WagonMgr.Instance.mainWagon.thisWA.spriteID);
+		wagonRepair = WagonMgr.Instance.getMainWagonRepair();
 		gameObject.SetActive(true);
 
 		if(cCountDown != null)StopCoroutine(cCountDown);
@@ -94,7 +94,7 @@ public class RepairPnlCtrl : MonoBehaviour {
 
 	public void tapBtnPressed(){
 		tShakeRobber();
-		SingletonMonoBehaviour<EntityMgr>.Instance.createPopupUGUIonUIFront(wagonRepair.ToString(), wagonImg.transform.localPosition);
+		EntityMgr.Instance.createPopupUGUIonUIFront(wagonRepair.ToString(), wagonImg.transform.localPosition);
 		
 		wagonCHP +=  wagonRepair;
 		hpBar.value = wagonCHP;
@@ -106,16 +106,16 @@ public class RepairPnlCtrl : MonoBehaviour {
 
 	private void wagonWin(){
 		if(cCountDown != null)StopCoroutine(cCountDown);
-		string str = SingletonMonoBehaviour<WagonMgr>.Instance.createFlyingBox(UnityEngine.Random.Range(3,5), goldBoxRate);
-		SingletonMonoBehaviour<WagonMgr>.Instance.showResultPnl(str);
+		string str = WagonMgr.Instance.createFlyingBox(UnityEngine.Random.Range(3,5), goldBoxRate);
+		WagonMgr.Instance.showResultPnl(str);
 		closePnl();
-		SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+		WagonMgr.Instance.resumeWagon();
 	}
 
 	private void wagonLose(){
-		SingletonMonoBehaviour<WagonMgr>.Instance.showResultPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("failed"));
+		WagonMgr.Instance.showResultPnl(DBMgr.Instance.getStr("failed"));
 		closePnl();
-		SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+		WagonMgr.Instance.resumeWagon();
 	}
 
 

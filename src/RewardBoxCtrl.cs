@@ -32,15 +32,15 @@ public class RewardBoxCtrl : MonoBehaviour {
 		
 		string str = "+" + reward;
 
-		SingletonMonoBehaviour<WagonMgr>.Instance.addMoney(reward);
-		SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx(SfxType.Reward, true);
+		WagonMgr.Instance.addMoney(reward);
+		AudioMgr.Instance.requestSfx(SfxType.Reward, true);
 
 		if (withStone) {
-			SingletonMonoBehaviour<WagonMgr>.Instance.addStone(1);
+			WagonMgr.Instance.addStone(1);
 			str += "\n+<sprite=1>";
 		}
 
-		SingletonMonoBehaviour<EntityMgr>.Instance.createPopupUGUI(str, transform.localPosition);
+		EntityMgr.Instance.createPopupUGUI(str, transform.localPosition);
 		destroyBox();
 	}
 

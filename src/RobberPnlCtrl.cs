@@ -30,13 +30,13 @@ public class RobberPnlCtrl : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		runBtn.OnClickAsObservable().Subscribe(_ => {
-			SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+			WagonMgr.Instance.resumeWagon();
 			closePnl();
 		});
 		tapBtn.OnClickAsObservable().Subscribe(_ => tapBtnPressed());
-		giveUpTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("giveUp"));
-		eventMsgTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("robber"));
-		tapTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("tap"));
+		giveUpTMP.SetText(DBMgr.Instance.getStr("giveUp"));
+		eventMsgTMP.SetText(DBMgr.Instance.getStr("robber"));
+		tapTMP.SetText(DBMgr.Instance.getStr("tap"));
 	}
 
     public void initPnl(){
@@ -46,23 +46,23 @@ public class RobberPnlCtrl : MonoBehaviour {
 
 	public void setPnl(int robberID, float extraTime = 0){
 		crntRobberID = robberID;
-		robberHP = 10 + SingletonMonoBehaviour<WagonMgr>.Instance.traderLv.Value * 5;
+		robberHP = 10 + WagonMgr.Instance.traderLv.Value * 5;
 		robberHP = Mathf.CeilToInt(robberHP * robCoef[robberID]);
 		hpBar.maxValue = robberHP;
 		hpBar.value = robberHP;
 
-		if (UnityEngine.Random.value < SingletonMonoBehaviour<WagonMgr>.Instance.chanceRate) {
+		if (UnityEngine.Random.value < WagonMgr.Instance.chanceRate) {
 			stoneDropRate = 1.0f;
 			stoneTMP.gameObject.SetActive(true);
-			stoneTMP.SetText("<sprite=1><size=40%>\n" + SingletonMonoBehaviour<DBMgr>.Instance.getStr("crystal100"));
+			stoneTMP.SetText("<sprite=1><size=40%>\n" + DBMgr.Instance.getStr("crystal100"));
 		}
 		else{
-			stoneDropRate = UnityEngine.Random.Range(0.0f, SingletonMonoBehaviour<WagonMgr>.Instance.dropRate);
+			stoneDropRate = UnityEngine.Random.Range(0.0f, WagonMgr.Instance.dropRate);
 			stoneTMP.gameObject.SetActive(false);
 		}
 
-		robberImg.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getRobberSpr(robberID);
-		wagonAtk = SingletonMonoBehaviour<WagonMgr>.Instance.getMainWagonDef();
+		robberImg.sprite = DBMgr.Instance.getRobberSpr(robberID);
+		wagonAtk = WagonMgr.Instance.getMainWagonDef();
 		gameObject.SetActive(true);
 
 		if(cCountDown != null)StopCoroutine(cCountDown);
@@ -89,7 +89,7 @@ public class RobberPnlCtrl : MonoBehaviour {
 
 	public void tapBtnPressed(){
 		tShakeRobber();
-		SingletonMonoBehaviour<EntityMgr>.Instance.createPopupUGUIonUIFront("-" + wagonAtk, robberImg.transform.localPosition);
+		EntityMgr.Instance.createPopupUGUIonUIFront("-" + wagonAtk, robberImg.transform.localPosition);
 		
 		robberHP -= wagonAtk;
 		hpBar.value = robberHP;
@@ -102,29 +102,29 @@ public class RobberPnlCtrl : MonoBehaviour {
 	private void wagonWin(){
 		if(cCountDown != null)StopCoroutine(cCountDown);
 		string str = string.Empty;
-		int itemQty = Mathf.CeilToInt(SingletonMonoBehaviour<WagonMgr>.Instance.traderLv.Value * 4.0f);
+		int itemQty = Mathf.CeilToInt(WagonMgr.Instance.traderLv.Value * 4.0f);
 
 		for (int i = 0; i < robNum[crntRobberID]; i++) {
-			int pID = UnityEngine.Random.Range(0,SingletonMonoBehaviour<WagonMgr>.Instance.unlockedItemID + 1);
+			int pID = UnityEngine.Random.Range(0,WagonMgr.Instance.unlockedItemID + 1);
 			int qty = UnityEngine.Random.Range(1,itemQty);
-			str += SingletonMonoBehaviour<DBMgr>.Instance.getItemStr(pID) + " x" + qty + "\n";
-			SingletonMonoBehaviour<WagonMgr>.Instance.addItemQty(pID, qty, 0);
+			str += DBMgr.Instance.getItemStr(pID) + " x" + qty + "\n";
+			WagonMgr.Instance.addItemQty(pID, qty, 0);
 		}
 
 		if (UnityEngine.Random.value <= stoneDropRate) {
 			str += "<sprite=1> <#ff8080>x1 get!</color>\n";
-			SingletonMonoBehaviour<WagonMgr>.Instance.addStone(1);
+			WagonMgr.Instance.addStone(1);
 		}
 
-		SingletonMonoBehaviour<WagonMgr>.Instance.showResultPnl(str);
+		WagonMgr.Instance.showResultPnl(str);
 		closePnl();
-		SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+		WagonMgr.Instance.resumeWagon();
 	}
 
 	private void wagonLose(){
-		SingletonMonoBehaviour<WagonMgr>.Instance.showResultPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("lose"));
+		WagonMgr.Instance.showResultPnl(DBMgr.Instance.getStr("lose"));
 		closePnl();
-		SingletonMonoBehaviour<WagonMgr>.Instance.resumeWagon();
+		WagonMgr.Instance.resumeWagon();
 	}
 
 

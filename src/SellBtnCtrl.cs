@@ -10,7 +10,7 @@ public class SellBtnCtrl : MonoBehaviour {
 	public Image icon;
 
 	public void initBtn(){
-		icon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getLockSpr();
+		icon.sprite = DBMgr.Instance.getLockSpr();
 		thisBtn.interactable = false;
 		priceTMP.SetText(string.Empty);
 	}

@@ -39,8 +39,8 @@ public class StickSelPnlCtrl : MonoBehaviour {
 			});
         }
 		removeBtn.OnClickAsObservable().Subscribe(_ => {
-			if (SingletonMonoBehaviour<WagonMgr>.Instance.newStickList.Count >= newStickBtns.Count) {
-				SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("stickFull"));
+			if (WagonMgr.Instance.newStickList.Count >= newStickBtns.Count) {
+				WagonMgr.Instance.showMsgPnl(DBMgr.Instance.getStr("stickFull"));
 				hideDialog();
 			}
 			else{
@@ -53,22 +53,22 @@ public class StickSelPnlCtrl : MonoBehaviour {
 		ObservableLongPointerDownTrigger trigger = reloadBtn.gameObject.AddComponent<ObservableLongPointerDownTrigger>();
 
 		trigger.OnLongPointerDownAsObservable ().Subscribe (_ => {
-            if (SingletonMonoBehaviour<WagonMgr>.Instance.checkStone(1)) {
-                SingletonMonoBehaviour<WagonMgr>.Instance.consumeStone(1);
-                SingletonMonoBehaviour<WagonMgr>.Instance.reloadStickList(4);
+            if (WagonMgr.Instance.checkStone(1)) {
+                WagonMgr.Instance.consumeStone(1);
+                WagonMgr.Instance.reloadStickList(4);
                 updateNewStickList();
-                SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("listReloaded"));
+                WagonMgr.Instance.showMsgPnl(DBMgr.Instance.getStr("listReloaded"));
             }
             else{
-                SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("noCrystal"));
+                WagonMgr.Instance.showMsgPnl(DBMgr.Instance.getStr("noCrystal"));
             }
 		});
 
-		listLabelTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("stickList"));
-		reloadBtnTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("reload"));
-		removeTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("remove"));
-		delTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("removeFromList"));
-		setTMP.SetText(SingletonMonoBehaviour<DBMgr>.Instance.getStr("attach"));
+		listLabelTMP.SetText(DBMgr.Instance.getStr("stickList"));
+		reloadBtnTMP.SetText(DBMgr.Instance.getStr("reload"));
+		removeTMP.SetText(DBMgr.Instance.getStr("remove"));
+		delTMP.SetText(DBMgr.Instance.getStr("removeFromList"));
+		setTMP.SetText(DBMgr.Instance.getStr("attach"));
 	}
 
 	public void initPnl(){
@@ -91,7 +91,7 @@ public class StickSelPnlCtrl : MonoBehaviour {
 	}
 
 	public void updateNewStickList(){
-		List<StickAttr> list = SingletonMonoBehaviour<WagonMgr>.Instance.referStickList();
+		List<StickAttr> list = WagonMgr.Instance.referStickList();
 		for (int i = 0; i < newStickBtns.Count; i++) {
 			if (i < list.Count) {
 				newStickBtns[i].setBtn(list[i]);			
@@ -112,31 +112,31 @@ public class StickSelPnlCtrl : MonoBehaviour {
 	}
 
 	public void removeStickFromWagon(){
-		SingletonMonoBehaviour<WagonMgr>.Instance.removeStickFromWagon(crntWagonID, crntStickBtn.crntSA);
+		WagonMgr.Instance.removeStickFromWagon(crntWagonID, crntStickBtn.crntSA);
 		updateNewStickList();
-		SingletonMonoBehaviour<WagonMgr>.Instance.updateUgPnl();
+		WagonMgr.Instance.updateUgPnl();
 		hideDialog();
 	}
 
 	public void hireStick(){
-		if (SingletonMonoBehaviour<WagonMgr>.Instance.checkMoney(newStickBtns[crntStickIndex].crntSA.getHireCost())) {
-			SingletonMonoBehaviour<WagonMgr>.Instance.consumeMoney(newStickBtns[crntStickIndex].crntSA.getHireCost());
+		if (WagonMgr.Instance.checkMoney(newStickBtns[crntStickIndex].crntSA.getHireCost())) {
+			WagonMgr.Instance.consumeMoney(newStickBtns[crntStickIndex].crntSA.getHireCost());
 			removeStickFromWagon();
-			SingletonMonoBehaviour<WagonMgr>.Instance.setStickToWagon(crntWagonID, crntStickIndex);
+			WagonMgr.Instance.setStickToWagon(crntWagonID, crntStickIndex);
 			updateNewStickList();
-			SingletonMonoBehaviour<WagonMgr>.Instance.updateUgPnl();
+			WagonMgr.Instance.updateUgPnl();
 		}
 		else{
-			SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl(SingletonMonoBehaviour<DBMgr>.Instance.getStr("noMoney"));
+			WagonMgr.Instance.showMsgPnl(DBMgr.Instance.getStr("noMoney"));
 		}
 		
 		hideDialog();
 	}
 
 	public void removeStickFromList(){
-		SingletonMonoBehaviour<WagonMgr>.Instance.removeStickFromList(crntStickIndex);
+		WagonMgr.Instance.removeStickFromList(crntStickIndex);
 		updateNewStickList();
-		SingletonMonoBehaviour<WagonMgr>.Instance.updateUgPnl();
+		WagonMgr.Instance.updateUgPnl();
 		hideDialog();
 	}
 

@@ -14,7 +14,7 @@ public class StickStatsBtnCtrl : MonoBehaviour {
 	public void initBtn(){
 		crntSA = null;
 		statsTMP.SetText(string.Empty);
-		stickIcon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getEmptySpr();
+		stickIcon.sprite = DBMgr.Instance.getEmptySpr();
 		if (showCost) {
 			costTMP.SetText(string.Empty);
 		}
@@ -23,7 +23,7 @@ public class StickStatsBtnCtrl : MonoBehaviour {
 
 	public void setBtn(StickAttr sa){
 		crntSA = sa;
-		stickIcon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getIconSpr(sa.spriteID);
+		stickIcon.sprite = DBMgr.Instance.getIconSpr(sa.spriteID);
 		gameObject.SetActive(true);
 		statsTMP.SetText(crntSA.getStickDes());
 		if (showCost) {

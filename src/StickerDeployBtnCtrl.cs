@@ -14,11 +14,11 @@ public class StickerDeployBtnCtrl : MonoBehaviour {
 
 	public void setBtn(int spriteID = -1){
         if (spriteID == -1) {
-            stickIcon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getEmptySpr();
+            stickIcon.sprite = DBMgr.Instance.getEmptySpr();
             stickIcon.gameObject.SetActive(false);
         }
         else{
-            stickIcon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getIconSpr(spriteID);
+            stickIcon.sprite = DBMgr.Instance.getIconSpr(spriteID);
             stickIcon.gameObject.SetActive(true);
         }
 		gameObject.SetActive(true);

@@ -11,7 +11,7 @@ public class StockBtnCtrl : MonoBehaviour {
 	public ItemAttr crntIA;
 
 	public void initBtn(){
-		icon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getEmptySpr();
+		icon.sprite = DBMgr.Instance.getEmptySpr();
 		thisBtn.interactable = false;
 		qtyTMP.SetText(string.Empty);
 		crntIA = null;
@@ -20,7 +20,7 @@ public class StockBtnCtrl : MonoBehaviour {
 
 	public void setBtn(ItemAttr ia){
 		crntIA = ia;
-		icon.sprite = SingletonMonoBehaviour<DBMgr>.Instance.getItemSpr(ia.itemID);
+		icon.sprite = DBMgr.Instance.getItemSpr(ia.itemID);
 		thisBtn.interactable = true;
 		gameObject.SetActive(true);
 		qtyTMP.SetText(ia.itemQty.ToString());

@@ -43,14 +43,14 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
             int temp = i;
             townBtnList[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>
             {
-                SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx(0, true);
+                AudioMgr.Instance.requestSfx(0, true);
                 showTravelInfoPnl(temp);
             });
         }
 
         filterBtn.OnClickAsObservable().Subscribe(x =>
         {
-            SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx(0, true);
+            AudioMgr.Instance.requestSfx(0, true);
             showFilterPnl();
         });
 
@@ -201,12 +201,12 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
 
         if (WagonMgr.Instance.mainWagon.isMoving.Value)
         {
-            SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx(1, true);
+            AudioMgr.Instance.requestSfx(1, true);
             WagonMgr.Instance.showMsgPnl("Now traveling...");
             return;
         }
 
-        SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx(0, true);
+        AudioMgr.Instance.requestSfx(0, true);
         tradePnl.setPnl(townList[crntTownID]);
     }
 

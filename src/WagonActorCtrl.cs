@@ -26,16 +26,16 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
 
     private void Start()
     {
-        onWater.Where(x => SingletonMonoBehaviour<GameMgr>.Instance.isLoaded.Value)
+        onWater.Where(x => GameMgr.Instance.isLoaded.Value)
             .Subscribe(x =>
             {
                 if (x)
                 {
-                    tSetWagonSpr(SingletonMonoBehaviour<DBMgr>.Instance.getBoatSpr(thisWA.spriteID));
+                    tSetWagonSpr(DBMgr.Instance.getBoatSpr(thisWA.spriteID));
                 }
                 else
                 {
-                    tSetWagonSpr(SingletonMonoBehaviour<DBMgr>.Instance.getIconSpr(thisWA.spriteID));
+                    tSetWagonSpr(DBMgr.Instance.getIconSpr(thisWA.spriteID));
                 }
             });
 
@@ -82,7 +82,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
     public void setWagon(WagonAttr wa)
     {
         thisWA = wa;
-        tSetWagonSpr(SingletonMonoBehaviour<DBMgr>.Instance.getIconSpr(thisWA.spriteID));
+        tSetWagonSpr(DBMgr.Instance.getIconSpr(thisWA.spriteID));
 
         wagonHeight = thisWA.wagonHeight;
     }
@@ -90,7 +90,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
     public void setPos(int townID)
     {
         thisWA.crntTown = townID;
-        transform.localPosition = SingletonMonoBehaviour<TownMgr>.Instance.getTownWorldPos(townID);
+        transform.localPosition = TownMgr.Instance.getTownWorldPos(townID);
     }
 
     public void setAuto(bool isAuto = true)
@@ -115,7 +115,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
         autoTravelTimer = Observable.Timer(System.TimeSpan.FromSeconds(delay))
             .Subscribe(_ =>
             {
-                int rndTown = Random.Range(0, SingletonMonoBehaviour<TownMgr>.Instance.unlockedTownID);
+                int rndTown = Random.Range(0, TownMgr.Instance.unlockedTownID);
                 if (thisWA.crntTown <= rndTown)
                 {
                     rndTown += 1;
@@ -149,10 +149,10 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
         getRewardTimer = Observable.Timer(System.TimeSpan.FromSeconds(delay))
             .Subscribe(_ =>
             {
-                SingletonMonoBehaviour<EntityMgr>.Instance.createPopupUGUI("+" + thisWA.getAutoReward(),
+                EntityMgr.Instance.createPopupUGUI("+" + thisWA.getAutoReward(),
                     transform.localPosition);
 
-                SingletonMonoBehaviour<WagonMgr>.Instance.addIdleMoney(thisWA.getAutoReward());
+                WagonMgr.Instance.addIdleMoney(thisWA.getAutoReward());
 
                 startAutoTravel(2f);
             });
@@ -165,7 +165,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
             return 0;
         }
 
-        nextPos = SingletonMonoBehaviour<TownMgr>.Instance.getTownWorldPos(townID);
+        nextPos = TownMgr.Instance.getTownWorldPos(townID);
         nextTownID = townID;
 
         return moveTo(nextPos);
@@ -178,7 +178,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
 
         if (isFast.Value)
         {
-            duration = dist / (thisWA.getSpeed() + SingletonMonoBehaviour<WagonMgr>.Instance.extraSpeed);
+            duration = dist / (thisWA.getSpeed() + WagonMgr.Instance.extraSpeed);
         }
 
         isMoving.Value = true;
@@ -210,7 +210,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
                 }
                 else if (nextTownID >= 0)
                 {
-                    SingletonMonoBehaviour<WagonMgr>.Instance.moveDone(thisWA.wagonUID, nextTownID);
+                    WagonMgr.Instance.moveDone(thisWA.wagonUID, nextTownID);
                 }
 
                 thisWA.crntTown = nextTownID;
@@ -339,7 +339,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
     {
         if(wagonHeight == 0)
         {
-            onWater.Value = SingletonMonoBehaviour<WagonMgr>.Instance.checkGround(transform.localPosition);
+            onWater.Value = WagonMgr.Instance.checkGround(transform.localPosition);
         }
     }
 }

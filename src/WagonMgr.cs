@@ -179,7 +179,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		}
 		CrewAttr cr = new CrewAttr ();
 		CrewDataRow cdr = Google2u.CrewData.Instance.Rows [crewID];
-		cr.crewName = cdr._job [SingletonMonoBehaviour<GameMgr>.Instance.getLangIndex ()];
+		cr.crewName = cdr._job [GameMgr.Instance.getLangIndex ()];
 		cr.spriteID = cdr._spriteID;
 		return cr;
 	}
@@ -194,7 +194,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 
 		// 速度が速くなっていないとき、倍速の広告ボタンを出す
 		if (!mainWagon.isFast.Value) {
-			SingletonMonoBehaviour<AdMgr>.Instance.showAdBtn (AdType.Fast);
+			AdMgr.Instance.showAdBtn (AdType.Fast);
 		}
 
 		// イベント発生判定
@@ -206,7 +206,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 			return;
 		}
 		if (eventID < 0) {
-			eventID = SingletonMonoBehaviour<GameMgr>.Instance.tWeightedIndex (new float[]{ 4.5f, 4.5f, 1.0f });
+			eventID = GameMgr.Instance.tWeightedIndex (new float[]{ 4.5f, 4.5f, 1.0f });
 		}
 		float timing = duration < 1f ? 1f : UnityEngine.Random.Range (1f, duration);
 			
@@ -239,11 +239,11 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 
 	public void moveDone(int wagonID, int townID){  // 各 wagonactorctrl から報告が上がってくる
 		if (wagonID == this.crntWagonID) {
-			SingletonMonoBehaviour<TownMgr>.Instance.setCrntTown (townID);
+			TownMgr.Instance.setCrntTown (townID);
 
 			// 獣車が大きくないとき、大きくする
 			if (!mainWagon.isBig.Value) {
-				SingletonMonoBehaviour<AdMgr>.Instance.showAdBtn (AdType.Big);
+				AdMgr.Instance.showAdBtn (AdType.Big);
 			}
 		}else{
 			// not my wagon
@@ -260,17 +260,17 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 
 	public void showRobberPnl(){  // たまにランダムで
 		// 盗賊イベントpanel 現在所持金1～2%失う
-		robberPnl.setPnl (SingletonMonoBehaviour<GameMgr>.Instance.tWeightedIndex(new float[] {50f, 30f, 15f, 5f}));
+		robberPnl.setPnl (GameMgr.Instance.tWeightedIndex(new float[] {50f, 30f, 15f, 5f}));
 	}
 
 	public void showRepairPnl(){  // たまにランダムで
 		// 修理イベントpanel この町にいる時に壊れても、次の町に移動しながら修理。修理にかかる時間分、町に滞在。(荷台減ったらロビー表示は不可)
-		repairPnl.setPnl (this.crntWagonID, SingletonMonoBehaviour<GameMgr>.Instance.tWeightedIndex(new float[] {50f, 30f, 15f, 5f}));
+		repairPnl.setPnl (this.crntWagonID, GameMgr.Instance.tWeightedIndex(new float[] {50f, 30f, 15f, 5f}));
 	}
 
 	public void showInterstitialAd(){  // たまにランダムで
 		// インタースティシャル広告イベントpanel
-		SingletonMonoBehaviour<AdMgr>.Instance.showInterstitial();
+		AdMgr.Instance.showInterstitial();
 	}
 
 	public void showInterstitialPnl(bool success){  // AdMgrから呼ぶ
@@ -291,7 +291,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public void showHelpPnl(){  // HowToPlay
-		bool isJa = SingletonMonoBehaviour<GameMgr>.Instance.crntLang == LangType.ja;
+		bool isJa = GameMgr.Instance.crntLang == LangType.ja;
 		jaHelpPnl.SetActive(isJa);
 		enHelpPnl.SetActive(!isJa);
 		helpPnl.SetActive (true);
@@ -304,7 +304,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		}
 
 		// 次に行く町を先に決めておく
-		int nextTown = UnityEngine.Random.Range (0, SingletonMonoBehaviour<TownMgr>.Instance.unlockedTownID);
+		int nextTown = UnityEngine.Random.Range (0, TownMgr.Instance.unlockedTownID);
 		if (mainWagon.thisWA.crntTown <= nextTown) {
 			nextTown++;
 		}
@@ -314,16 +314,16 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		this.mainWagon.setPos (nextTown);  // 古いやつ
 		this.mainWagon.setAuto(true);  // 自動移動開始
 		this.crntWagonID = wagonID;
-		nextTown = SingletonMonoBehaviour<TownMgr>.Instance.crntTownID;
+		nextTown = TownMgr.Instance.crntTownID;
 		this.mainWagon = allWagonActors.Find (x => x.thisWA.wagonUID == wagonID);   // 新しいやつ
 		this.mainWagon.stopAutoTravel ();
-		this.mainWagon.setPos (SingletonMonoBehaviour<TownMgr>.Instance.crntTownID);
+		this.mainWagon.setPos (TownMgr.Instance.crntTownID);
 		this.mainWagon.transform.SetAsLastSibling ();  // 常に上に
 		this.mainWagon.isBig.Value = isBigTemp;
 		this.mainWagon.isFast.Value = isFastTemp;
 		
 		updateStockNum();
-		SingletonMonoBehaviour<TownMgr>.Instance.crntTownID = nextTown;   // 破壊によって、crntTown変数が小さくされるのでここでもどしちゃう
+		TownMgr.Instance.crntTownID = nextTown;   // 破壊によって、crntTown変数が小さくされるのでここでもどしちゃう
 	}
 
 	public void stopWagon(){  // 市場到着時
@@ -382,10 +382,10 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	public void setBonusTMP(){
 		string tempStr = string.Empty;
 		if (bigTimeLeft > 0f) {
-			tempStr += "Cap x2 <size=140%>" + SingletonMonoBehaviour<GameMgr>.Instance.tSecToStr (Mathf.CeilToInt (bigTimeLeft)) + "</size>\n";
+			tempStr += "Cap x2 <size=140%>" + GameMgr.Instance.tSecToStr (Mathf.CeilToInt (bigTimeLeft)) + "</size>\n";
 		}
 		if (fastTimeLeft > 0f) {
-			tempStr += "Speed up <size=140%>" + SingletonMonoBehaviour<GameMgr>.Instance.tSecToStr (Mathf.CeilToInt (fastTimeLeft)) + "</size>\n";
+			tempStr += "Speed up <size=140%>" + GameMgr.Instance.tSecToStr (Mathf.CeilToInt (fastTimeLeft)) + "</size>\n";
 		}
 		bonusTMP.SetText (tempStr);
 	}
@@ -423,7 +423,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 	public void addStone(int num){
 		stoneNum.Value += num;
-		SingletonMonoBehaviour<SaveMgr>.Instance.safeSave ();
+		SaveMgr.Instance.safeSave ();
 	}
 	public bool checkStone(int num){
 		return num <= stoneNum.Value;
@@ -457,7 +457,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 
 	public void collectIdleMoney(){
 		addMoney (idleMoneyNum.Value);
-		SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx(SfxType.Reward);
+		AudioMgr.Instance.requestSfx(SfxType.Reward);
 		idleMoneyNum.Value = 0;
 		IdleMoneyIsFull (false);
 	}
@@ -476,7 +476,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public int buyItem(int itemID, int qty){  // 自動移動中には使わない 実際に、追加された個数を返す
-		int unitPrice = SingletonMonoBehaviour<TownMgr>.Instance.getCrntTownItemPrice (itemID);
+		int unitPrice = TownMgr.Instance.getCrntTownItemPrice (itemID);
 		int moneyAble = (int)(moneyNum.Value / unitPrice);
 		if (moneyAble == 0) {
 			return 0;
@@ -520,13 +520,13 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public void sellItem(int itemID, int qty){  // 自動移動中には使わない
-		int unitPrice = SingletonMonoBehaviour<TownMgr>.Instance.getCrntTownItemPrice (itemID);
+		int unitPrice = TownMgr.Instance.getCrntTownItemPrice (itemID);
 		int realQty = 0;
-		if (!SingletonMonoBehaviour<TownMgr>.Instance.checkCrntTownItemFlag (itemID)) {  // 初めて扱う商品なら、必ず１個売れる
-			SingletonMonoBehaviour<TownMgr>.Instance.unlockCrntTownItem (itemID);
+		if (!TownMgr.Instance.checkCrntTownItemFlag (itemID)) {  // 初めて扱う商品なら、必ず１個売れる
+			TownMgr.Instance.unlockCrntTownItem (itemID);
 			qty = 1;
 			realQty = reduceItemQty(itemID, qty, unitPrice);
-			showMsgPnl (string.Format (SingletonMonoBehaviour<DBMgr>.Instance.getStr ("startSelling"), SingletonMonoBehaviour<TownMgr>.Instance.getCrntTownName(), SingletonMonoBehaviour<DBMgr>.Instance.getItemStr(itemID)));
+			showMsgPnl (string.Format (DBMgr.Instance.getStr ("startSelling"), TownMgr.Instance.getCrntTownName(), DBMgr.Instance.getItemStr(itemID)));
 		} else {
 			realQty = reduceItemQty (itemID, qty, unitPrice);
 		}
@@ -615,7 +615,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 				consumeMoney (nextCost);
 				checkUnlock (beforeLv, this.traderLv.Value);
 			} else {
-				SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl ("Trader Lv is max.");
+				WagonMgr.Instance.showMsgPnl ("Trader Lv is max.");
 			}
 			updateIdleMoney ();
 		} else {
@@ -766,9 +766,9 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		tempStr += "<size=60%><#8E4387>Get crystal</color></size>\n<sprite=1> x 2\n";
 
 		if (traderLv == 27) {  // 最後の解放日
-			tempStr += "\n<size=80%><#ff8080>" + SingletonMonoBehaviour<DBMgr>.Instance.getStr ("allUnlocked");
+			tempStr += "\n<size=80%><#ff8080>" + DBMgr.Instance.getStr ("allUnlocked");
 		} else if (27 < traderLv) {
-			tempStr += "\n<size=80%><#8E4387>" + SingletonMonoBehaviour<DBMgr>.Instance.getStr ("noMoreUnlock");
+			tempStr += "\n<size=80%><#8E4387>" + DBMgr.Instance.getStr ("noMoreUnlock");
 		}
 
 		unlockedPnl.setPnl (tempStr);
@@ -785,10 +785,10 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 
 	private string unlockItemAndTown(int id){
 		string tempStr = string.Empty;
-		TownAttr ta = SingletonMonoBehaviour<TownMgr>.Instance.unlockTown(id);
+		TownAttr ta = TownMgr.Instance.unlockTown(id);
 		tempStr += "<size=60%><#8E4387>New town & item</color></size>\n" + "<sprite=" + ta.spriteID + ">" + ta.townName;
 		int itemSpriteID = unlockItem (id);
-		tempStr += "\n" + "<sprite=" + itemSpriteID + ">" + SingletonMonoBehaviour<DBMgr>.Instance.getItemName(id) + "\n";
+		tempStr += "\n" + "<sprite=" + itemSpriteID + ">" + DBMgr.Instance.getItemName(id) + "\n";
 		return tempStr;
 	}
 
@@ -810,9 +810,9 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 			}
 
 			// 新しく生成する
-			WagonActorCtrl wac = SingletonMonoBehaviour<EntityMgr>.Instance.createWagon (wa, Vector2.zero);
+			WagonActorCtrl wac = EntityMgr.Instance.createWagon (wa, Vector2.zero);
 			allWagonActors.Add (wac);
-			wac.setPos (UnityEngine.Random.Range(0, SingletonMonoBehaviour<TownMgr>.Instance.unlockedTownID + 1));  //　潜在町数までランダム
+			wac.setPos (UnityEngine.Random.Range(0, TownMgr.Instance.unlockedTownID + 1));  //　潜在町数までランダム
 			wac.setAuto (true);  // 自動移動開始
 			if (wa.wagonHeight > 0f) {
 				wac.transform.SetAsLastSibling ();  // 常に上に
@@ -884,7 +884,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public void showUgPnl(){  // upgradePanelを呼び出す
-		SingletonMonoBehaviour<AudioMgr>.Instance.requestSfx (SfxType.Ui);
+		AudioMgr.Instance.requestSfx (SfxType.Ui);
 		upgradePnl.setPnl (this.crntWagonID);
 	}
 
@@ -905,12 +905,12 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 
 	public bool doUpgrade(int ugID){
 		if (!canUpgrade (ugID)) {
-			SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl (SingletonMonoBehaviour<DBMgr>.Instance.getStr ("upgradeLimit"));
+			WagonMgr.Instance.showMsgPnl (DBMgr.Instance.getStr ("upgradeLimit"));
 			return false;
 		}
 
 		if (!checkCost (ugID)) {
-			SingletonMonoBehaviour<WagonMgr>.Instance.showMsgPnl (SingletonMonoBehaviour<DBMgr>.Instance.getStr ("noCrystal"));
+			WagonMgr.Instance.showMsgPnl (DBMgr.Instance.getStr ("noCrystal"));
 			return false;
 		}
 		consumeStone (getUpgradeCost (ugID));
@@ -988,7 +988,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		if (this.checkExp()) {
 			lvUpPnl.setPnl (this.traderLv.Value + 1, this.getNextLvupCost ());
 		} else {
-			this.showMsgPnl (SingletonMonoBehaviour<DBMgr>.Instance.getStr ("needExp") + "\n" + this.expNum.Value + "/" + this.getNextExp());
+			this.showMsgPnl (DBMgr.Instance.getStr ("needExp") + "\n" + this.expNum.Value + "/" + this.getNextExp());
 		}
 	}
 
@@ -1101,10 +1101,10 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	public string createFlyingBox(int num, float goldRate){
 		string tempStr = "<size=20><sprite=16></size>x" + num + "\n";
 		for (int i = 0; i < num; i++) {
-			SingletonMonoBehaviour<EntityMgr>.Instance.createRewardBox (this.getBoxReward (), new Vector2 (UnityEngine.Random.Range (-350, 350), UnityEngine.Random.Range (-350, 350)));
+			EntityMgr.Instance.createRewardBox (this.getBoxReward (), new Vector2 (UnityEngine.Random.Range (-350, 350), UnityEngine.Random.Range (-350, 350)));
 		}
 		if (UnityEngine.Random.value <= goldRate) {
-			SingletonMonoBehaviour<EntityMgr>.Instance.createGoldBox (this.getBoxReward () * 3, new Vector2 (UnityEngine.Random.Range (-350, 350), UnityEngine.Random.Range (-350, 350)));
+			EntityMgr.Instance.createGoldBox (this.getBoxReward () * 3, new Vector2 (UnityEngine.Random.Range (-350, 350), UnityEngine.Random.Range (-350, 350)));
 			tempStr += "<size=20><sprite=17></size><#ff8080>x1 get!</color>";
 		}
 		return tempStr;
@@ -1113,15 +1113,15 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	public void reloadWagonList(){
 		for (int i = 0; i <= this.unlockedWagonID; i++) {
 			// 新しく生成する
-			WagonActorCtrl wac = SingletonMonoBehaviour<EntityMgr>.Instance.createWagon (wagonList[i], Vector2.zero);
+			WagonActorCtrl wac = EntityMgr.Instance.createWagon (wagonList[i], Vector2.zero);
 			allWagonActors.Add (wac);
 
 			if (i == this.crntWagonID) {  // 選んでる獣車
 				this.mainWagon = wac;
-				wac.setPos (SingletonMonoBehaviour<TownMgr>.Instance.crntTownID);
+				wac.setPos (TownMgr.Instance.crntTownID);
 				wac.setAuto (false);  // 自動移動プログラムを外す
 			} else {
-				wac.setPos (UnityEngine.Random.Range(0, SingletonMonoBehaviour<TownMgr>.Instance.unlockedTownID + 1));
+				wac.setPos (UnityEngine.Random.Range(0, TownMgr.Instance.unlockedTownID + 1));
 				wac.setAuto (true);  // 自動移動開始
 			}
 
@@ -1152,23 +1152,23 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	public void reloadNewCrewAndStickList(){
-		if (SingletonMonoBehaviour<WagonMgr>.Instance.newCrewList.Count <= 0) {  
+		if (WagonMgr.Instance.newCrewList.Count <= 0) {  
 			// 新規仕事リストがなければ
-			SingletonMonoBehaviour<WagonMgr>.Instance.reloadCrewList (1);
+			WagonMgr.Instance.reloadCrewList (1);
 		} else {
-			for (int i = 0; i < SingletonMonoBehaviour<WagonMgr>.Instance.newCrewList.Count; i++) {
-				CrewDataRow cdr = Google2u.CrewData.Instance.Rows[SingletonMonoBehaviour<WagonMgr>.Instance.newCrewList[i].crewID];
-				SingletonMonoBehaviour<WagonMgr>.Instance.newCrewList [i].setCrew (cdr);
+			for (int i = 0; i < WagonMgr.Instance.newCrewList.Count; i++) {
+				CrewDataRow cdr = Google2u.CrewData.Instance.Rows[WagonMgr.Instance.newCrewList[i].crewID];
+				WagonMgr.Instance.newCrewList [i].setCrew (cdr);
 			}
 		}
 
-		if (SingletonMonoBehaviour<WagonMgr>.Instance.newStickList.Count == 0) {
+		if (WagonMgr.Instance.newStickList.Count == 0) {
 			// 新規仕事リストがなければ
-			SingletonMonoBehaviour<WagonMgr>.Instance.reloadStickList (1);
+			WagonMgr.Instance.reloadStickList (1);
 		} else {
-			for (int i = 0; i < SingletonMonoBehaviour<WagonMgr>.Instance.newStickList.Count; i++) {
-				Google2u.StickDataRow sdr = Google2u.StickData.Instance.Rows[SingletonMonoBehaviour<WagonMgr>.Instance.newStickList[i].stickID];
-				SingletonMonoBehaviour<WagonMgr>.Instance.newStickList [i].setStick (sdr);
+			for (int i = 0; i < WagonMgr.Instance.newStickList.Count; i++) {
+				Google2u.StickDataRow sdr = Google2u.StickData.Instance.Rows[WagonMgr.Instance.newStickList[i].stickID];
+				WagonMgr.Instance.newStickList [i].setStick (sdr);
 			}
 		}
 	}
