@@ -12,11 +12,6 @@ public class AdBtnCtrl : MonoBehaviour
   public TextMeshProUGUI adTMP;
   public Vector3 adImgPos;
 
-  public AdBtnCtrl()
-  {
-
-  }
-
   public void initBtn()
   {
     adImg.transform.DOKill();

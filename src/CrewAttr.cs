@@ -10,10 +10,6 @@ public class CrewAttr
   int[] bsStats = new int[GameMgr.maxStatsTypeNum];
   public int[] exStats = new int[GameMgr.maxStatsTypeNum];
 
-  public CrewAttr()
-  {
-  }
-
   public void setCrew(Google2u.CrewDataRow cdr)
   {
     crewName = cdr._job[GameMgr.Instance.getLangIndex()];

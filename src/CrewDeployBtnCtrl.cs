@@ -5,11 +5,6 @@ public class CrewDeployBtnCtrl : MonoBehaviour
 {
   public Image crewIcon;
 
-  public CrewDeployBtnCtrl()
-  {
-
-  }
-
   public void initBtn()
   {
     gameObject.SetActive(false);

@@ -29,10 +29,6 @@ public class CrewSelPnlCtrl : MonoBehaviour
 
   public List<CrewStatsBtnCtrl> newCrewBtns = new List<CrewStatsBtnCtrl>();
 
-  public CrewSelPnlCtrl()
-  {
-  }
-
   void Start()
   {
     crntCrewBtn.GetComponent<Button>().OnClickAsObservable().Subscribe(x =>

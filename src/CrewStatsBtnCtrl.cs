@@ -16,10 +16,6 @@ public class CrewStatsBtnCtrl : MonoBehaviour
 
   public bool showCost = true;
 
-  public CrewStatsBtnCtrl()
-  {
-  }
-
   public void initBtn()
   {
     crntCA = null;

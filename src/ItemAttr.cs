@@ -8,11 +8,6 @@ public class ItemAttr
   public int itemQty;
   public int itemCost;
 
-  public ItemAttr()
-  {
-
-  }
-
   public void addQty(int qty, int unitPrice)
   {
     if (qty < 0)

@@ -10,10 +10,6 @@ public class StickAttr
   int[] bsStats = new int[GameMgr.maxStatsTypeNum];
   public int[] exStats = new int[GameMgr.maxStatsTypeNum];
 
-  public StickAttr()
-  {
-  }
-
   public void setStick(Google2u.StickDataRow sdr)
   {
     stickName = sdr._name[GameMgr.Instance.getLangIndex()];

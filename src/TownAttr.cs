@@ -16,11 +16,6 @@ public class TownAttr
     set { itemPriceList = value; }
   }
 
-  public TownAttr()
-  {
-
-  }
-
   public void setItemPrice(int[] price)
   {
     if (PriceList.Length != price.Length)

@@ -26,11 +26,6 @@ public class WagonAttr
 
   public int[] exStats = new int[GameMgr.maxStatsTypeNum];
 
-  public WagonAttr()
-  {
-
-  }
-
   public void setParams(Google2u.WagonDataRow wdr)
   {
     wagonName = wdr._name[GameMgr.Instance.getLangIndex()];
