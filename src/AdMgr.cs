@@ -84,9 +84,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     // Admob banner
     private void AdmobRequestBanner()
     {
-        string adUnitId = "unexpected_platform";
-
-        adUnitId = Admob_Android_Banner;
+        string adUnitId = Admob_Android_Banner;
 
         // Create a smart banner at the bottom of the screen.
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
@@ -110,10 +108,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
     public void AdmobRequestInterstitial()
     {
         #region Interstitial SetUp
-        string adUnitId = "unexpected_platform";
-
-        // platform
-        adUnitId = Admob_Android_Interstitial;
+        string adUnitId = Admob_Android_Interstitial;
 
         // Create an interstitial.
         interstitialAd = new InterstitialAd(adUnitId);
@@ -187,8 +182,6 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
 
     private bool showUnityAds()
     {
-        bool result = false;
-
         if (!Advertisement.IsReady(INTEGRATION_ID))
         {
             Debug.Log(string.Format("Ads not ready for zone '{0}'", INTEGRATION_ID));
@@ -199,9 +192,7 @@ public class AdMgr : SingletonMonoBehaviour<AdMgr>
 
         Advertisement.Show(INTEGRATION_ID, options);
 
-        result = true;
-
-        return result;
+        return true;
     }
 
     void HandleUnityAdsResult(ShowResult result)

@@ -114,11 +114,7 @@ public class GameMgr : SingletonMonoBehaviour<GameMgr>
 
     public static int calcStat(int bs, int dl, int lv)//local変数大文字NG
     {
-        float bs2 = (float)bs;
-        float dl2 = (float)dl;
-        float lv2 = (float)lv;
-        int res = Mathf.RoundToInt(bs2 + dl2 * (lv2 - 1) * (1 + (lv2 - 1) * 0.14f));
-        return res;
+        return Mathf.RoundToInt(bs + dl * (lv - 1f) * (1 + (lv - 1f) * 0.14f));
     }
 
     public static int tSumInt(int val1, int val2)

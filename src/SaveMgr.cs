@@ -50,12 +50,11 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
 	public void loadLatest()
 	{
 		int latestSlot = 0;
-		long latestTime, tempTime = 0;
-		latestTime = 0;
+		long latestTime = 0;
 
 		for(int i = 0; i < saveTags.Length; i++)
 		{
-			tempTime = tGetTimeStamp(i);
+			long tempTime = tGetTimeStamp(i);
 
 			if(latestTime < tempTime)
 			{

@@ -32,7 +32,7 @@ public class StickAttr
     {
       int index = Random.Range(0, GameMgr.maxStatsTypeNum);
       int qty = 0;
-      switch ((StatsType) System.Enum.ToObject(typeof(StatsType), index))
+      switch ((StatsType) index)
       {
         case StatsType.Atw:
           qty = UnityEngine.Random.Range(2, 5);

@@ -69,13 +69,11 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
     {
         townList.Clear();
 
-        TownAttr temp = new TownAttr();
-
         for (int i = 0; i < Google2u.TownData.Instance.Rows.Count; i++)
         {
             Google2u.TownDataRow row = Google2u.TownData.Instance.Rows[i];
 
-            temp = new TownAttr();
+            TownAttr temp = new TownAttr();
             temp.townID = i;
             temp.townName = row._name[GameMgr.Instance.getLangIndex()];
             temp.spriteID = row._spriteID;

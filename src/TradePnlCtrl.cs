@@ -58,7 +58,7 @@ public class TradePnlCtrl : MonoBehaviour
                 if(temp == this.unitTgls.Count-1){
                     crntQtyUnit = GameMgr.maxItemQty;
                 }else{
-                    crntQtyUnit = (int)Mathf.Pow(10, (float)temp);
+                    crntQtyUnit = (int)Mathf.Pow(10, temp);
                 }
             });
         }

@@ -29,7 +29,7 @@ public class TravelInfoPnlCtrl : MonoBehaviour
         thisCG.alpha = 1;
         thisCG.blocksRaycasts = true;
 
-        transform.localPosition = (Vector3)TownMgr.Instance.getTownWorldPos(townID);
+        transform.localPosition = TownMgr.Instance.getTownWorldPos(townID);
         this.gameObject.SetActive(true);
         infoTMP.SetText(TownMgr.Instance.getTravelInfo(townID));
     }

@@ -173,7 +173,7 @@ public class WagonActorCtrl : MonoBehaviour, IPointerDownHandler
 
     float moveTo(Vector2 pos)
     {
-        float dist = Vector2.Distance((Vector2)transform.localPosition, nextPos);
+        float dist = Vector2.Distance(transform.localPosition, nextPos);
         float duration = dist / thisWA.getSpeed();
 
         if (isFast.Value)

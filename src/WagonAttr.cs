@@ -42,8 +42,7 @@ public class WagonAttr
 
   public void setCrew(CrewAttr ca)
   {
-    int crewMax = crewCap;
-    if (crewList.Count >= crewMax)
+    if (crewList.Count >= crewCap)
     {
       Debug.Log("max crew num:" + crewList.Count);
       return;

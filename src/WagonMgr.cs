@@ -726,9 +726,8 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	private void checkUnlock(int before, int after){
-		int firstLv = before + 1;
-		for (int i = after - before, j = 0; j < i; j++) {
-			unlockFeature (firstLv + j);
+		for (int lv = before + 1; lv <= after; lv++) {
+			unlockFeature (lv);
 		}
 		addStone (2);
 
@@ -780,7 +779,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		} else {  // 現状最新のアイテムには統合していく
 			unlockedItemID = unlockID;
 		}
-		return (Google2u.ItemData.Instance.Rows [unlockID])._spriteID;
+		return Google2u.ItemData.Instance.Rows [unlockID]._spriteID;
 	}
 
 	private string unlockItemAndTown(int id){
