@@ -149,7 +149,7 @@ public class AudioMgr : SingletonMonoBehaviour<AudioMgr>
     public void saveSoundVol()
     {
         SaveMgr.Instance.saveSettingData();
-        requestSfx(0);
+        requestSfx(SfxType.Ui);
     }
 
     public void setSliders()

@@ -60,7 +60,7 @@ public class FilterPnlCtrl : MonoBehaviour
 
   public void closePnl()
   {
-    AudioMgr.Instance.requestSfx(1, true);
+    AudioMgr.Instance.requestSfx(SfxType.tap, true);
     initPnl();
   }
 

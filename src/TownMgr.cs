@@ -43,14 +43,14 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
             int temp = i;
             townBtnList[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>
             {
-                AudioMgr.Instance.requestSfx(0, true);
+                AudioMgr.Instance.requestSfx(SfxType.Ui, true);
                 showTravelInfoPnl(temp);
             });
         }
 
         filterBtn.OnClickAsObservable().Subscribe(x =>
         {
-            AudioMgr.Instance.requestSfx(0, true);
+            AudioMgr.Instance.requestSfx(SfxType.Ui, true);
             showFilterPnl();
         });
 
@@ -199,12 +199,12 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
 
         if (WagonMgr.Instance.mainWagon.isMoving.Value)
         {
-            AudioMgr.Instance.requestSfx(1, true);
+            AudioMgr.Instance.requestSfx(SfxType.tap, true);
             WagonMgr.Instance.showMsgPnl("Now traveling...");
             return;
         }
 
-        AudioMgr.Instance.requestSfx(0, true);
+        AudioMgr.Instance.requestSfx(SfxType.Ui, true);
         tradePnl.setPnl(townList[crntTownID]);
     }
 

@@ -86,22 +86,22 @@ public class WagonAttr
 
   public int getExStk()  //capacity
   {
-    return exStats[0];
+    return exStats[(int) StatsType.Stk];
   }
 
   public int getSpeed() //spd of wagon
   {
-    return (int) wagonSpd + exStats[1];
+    return (int) wagonSpd + exStats[(int) StatsType.Spd];
   }
 
   public int getExDef() //defence
   {
-    return exStats[2];
+    return exStats[(int) StatsType.Def];
   }
 
   public int getExRpr() //repair
   {
-    return exStats[3];
+    return exStats[(int) StatsType.Rpr];
   }
 
   public int getHp()
@@ -111,7 +111,7 @@ public class WagonAttr
 
   public int getAutoReward()
   {
-    return autoReward + exStats[4];
+    return autoReward + exStats[(int) StatsType.Atw];
   }
 
   public void updateWagonStats()

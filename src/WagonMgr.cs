@@ -736,7 +736,7 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	public void unlockFeature(int traderLv){
 		string tempStr = string.Empty;
 		int unlockID = traderLv + 2;   // 3商会Lvがタウン1つ解放とアイテム1つ進化
-		if (unlockID < 24) {
+		if (unlockID < GameMgr.maxItemTypeNum) {
 			tempStr += unlockItemAndTown (unlockID);
 		}
 
@@ -923,11 +923,11 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 	}
 
 	private void reflectUpgrade(){
-		this.MaxStock = 30 + (crntUgLv [0] * 20);
+		this.MaxStock = 30 + (crntUgLv [(int)GameMgr.WagonActionType.stockUp] * 20);
 		this.updateStockNum ();
 
-		this.baseDef = 1 + crntUgLv [1];
-		this.baseRpr = 1 + crntUgLv [2];
+		this.baseDef = 1 + crntUgLv [(int)GameMgr.WagonActionType.defUp];
+		this.baseRpr = 1 + crntUgLv [(int)GameMgr.WagonActionType.rprUp];
 	}
 
 	public void updateUgPnl(){
