@@ -27,8 +27,8 @@ public abstract class BookTglCtrl<T1,T2> : MonoBehaviour, IPointerDownHandler, I
 		thisIcon.sprite = getEmptySpr();
 	}
 
-	public virtual void setTgl( T1 tglCtrl ) {
-		thisAttr = tglCtrl;
+	public virtual void setTgl( T1 attr ) {
+		thisAttr = attr;
 		gameObject.SetActive( true );
 		thisTgl.isOn = false;
 		thisIcon.sprite = getContentsSpr();

@@ -38,11 +38,11 @@ public class CrewSelPnlCtrl : MonoBehaviour
 
     for (int i=0; i < newCrewBtns.Count; i++)
     {
-      int temp = i;
-      newCrewBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>
+      int index = i;
+      newCrewBtns[index].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>
       {
-        showCrewHireDialog(temp);
-        crntCrewIndex = temp;
+        showCrewHireDialog(index);
+        crntCrewIndex = index;
       });
     }
 

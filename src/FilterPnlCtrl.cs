@@ -18,12 +18,12 @@ public class FilterPnlCtrl : MonoBehaviour
   {
     for (int i = 0; i < tglList.Count; i++)
     {
-      int temp = i;
-      tglList[temp].GetComponent<Toggle>().OnValueChangedAsObservable().Subscribe(x => 
+      int index = i;
+      tglList[index].GetComponent<Toggle>().OnValueChangedAsObservable().Subscribe(x => 
       {
         if (countFilterNum() > 4)
         {
-          tglList[temp].isOn = false;
+          tglList[index].isOn = false;
         }
 
         changeFilter();

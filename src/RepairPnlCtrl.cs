@@ -93,7 +93,7 @@ public class RepairPnlCtrl : MonoBehaviour {
 	}
 
 	public void tapBtnPressed(){
-		tShakeRobber();
+		tShakeWagon();
 		EntityMgr.Instance.createPopupUGUIonUIFront(wagonRepair.ToString(), wagonImg.transform.localPosition);
 		
 		wagonCHP +=  wagonRepair;
@@ -119,7 +119,7 @@ public class RepairPnlCtrl : MonoBehaviour {
 	}
 
 
-	private void tShakeRobber(){
+	private void tShakeWagon(){
 		wagonImg.transform.DOComplete(false);
 		wagonImg.transform.DOPunchScale(Vector3.one * 0.2f, 0.4f, 10, 1.0f);
 		wagonImg.DOComplete(false);

@@ -471,17 +471,17 @@ public class SaveMgr : SingletonMonoBehaviour<SaveMgr>
 		}
 
 		string tag = "timeStamp";
-		long idleTime = 0;
+		long timeStamp = 0;
 		if (ES2.Exists(saveTags[slot] + "?tag=" + tag))
 		{
-			idleTime = ES2.Load<long>(saveTags[slot] + "?tag=" + tag);
+			timeStamp = ES2.Load<long>(saveTags[slot] + "?tag=" + tag);
 		}
 		else
 		{
 			return 0;
 		}
 
-		return idleTime;
+		return timeStamp;
 	}
 
 	private int tGetIdleTime(string tag = "idleTime")

@@ -32,10 +32,10 @@ public class StickSelPnlCtrl : MonoBehaviour {
 	void Start () {
 		crntStickBtn.GetComponent<Button>().OnClickAsObservable().Subscribe(_ => showStickRemoveDialog());
 		for (int i = 0; i < newStickBtns.Count; i++) {
-			int temp = i;
-            newStickBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(_ => {
-                showStickHireDialog(temp);
-				crntStickIndex = temp;
+			int index = i;
+            newStickBtns[index].GetComponent<Button>().OnClickAsObservable().Subscribe(_ => {
+                showStickHireDialog(index);
+				crntStickIndex = index;
 			});
         }
 		removeBtn.OnClickAsObservable().Subscribe(_ => {

@@ -45,9 +45,9 @@ public abstract class TglCtrl<T> : MonoBehaviour
         thisIcon.sprite = getEmptySpr();
     }
 
-    public virtual void setTgl(T tglCtrl)
+    public virtual void setTgl(T attr)
     {
-        thisAttr = tglCtrl;
+        thisAttr = attr;
         gameObject.SetActive(true);
         thisTgl.isOn = false;
         thisIcon.sprite = getContentsSpr();

@@ -18,17 +18,17 @@ public class TitleMgr : SingletonMonoBehaviour<TitleMgr>
 	{
 		startBtn.OnClickAsObservable().Subscribe(x => startBtnPressed());
 
-		//Making Lag Toggle Setting
+		//Making Lang Toggle Setting
 		for(int i = 0; i < langTgl.Count; i++)
 		{
-			int temp = i;
-			langTgl[temp]
+			int index = i;
+			langTgl[index]
 				.OnPointerClickAsObservable()
-				.Where(x => langTgl[temp].isOn == true)
-				.Subscribe(x => langChanged(temp));
+				.Where(x => langTgl[index].isOn == true)
+				.Subscribe(x => langChanged(index));
 		}
 
-		//Setting Lag Toggles
+		//Setting Lang Toggles
 		switch(SaveMgr.Instance.getLangSetting())
 		{
 			case LangType.ja:

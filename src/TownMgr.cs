@@ -40,11 +40,11 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
         // btn event
         for (int i = 0; i < townBtnList.Count; i++)
         {
-            int temp = i;
-            townBtnList[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>
+            int index = i;
+            townBtnList[index].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>
             {
                 AudioMgr.Instance.requestSfx(SfxType.Ui, true);
-                showTravelInfoPnl(temp);
+                showTravelInfoPnl(index);
             });
         }
 
@@ -73,20 +73,20 @@ public class TownMgr : SingletonMonoBehaviour<TownMgr>
         {
             Google2u.TownDataRow row = Google2u.TownData.Instance.Rows[i];
 
-            TownAttr temp = new TownAttr();
-            temp.townID = i;
-            temp.townName = row._name[GameMgr.Instance.getLangIndex()];
-            temp.spriteID = row._spriteID;
-            temp.setItemPrice(row._priceList.ToArray());
+            TownAttr town = new TownAttr();
+            town.townID = i;
+            town.townName = row._name[GameMgr.Instance.getLangIndex()];
+            town.spriteID = row._spriteID;
+            town.setItemPrice(row._priceList.ToArray());
 
             // start town all item true
-            temp.itemFlagList[i] = true;
+            town.itemFlagList[i] = true;
 
             // first 4 town commodity true
             if (i < 4)
-                temp.itemFlagList[0] = true;
+                town.itemFlagList[0] = true;
 
-            townList.Add(temp);
+            townList.Add(town);
         }
 
         updateTownBtns();

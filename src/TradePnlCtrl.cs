@@ -33,9 +33,9 @@ public class TradePnlCtrl : MonoBehaviour
     void Start()
     {
         for(int i=0; i<sellBtns.Count; i++){
-            int temp = i;
-            this.sellBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
-                int price = this.buyItem(temp);
+            int index = i;
+            this.sellBtns[index].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
+                int price = this.buyItem(index);
                 if(price > 0){
                     AudioMgr.Instance.requestSfx(SfxType.buy);
                 }else{
@@ -45,20 +45,20 @@ public class TradePnlCtrl : MonoBehaviour
         }
 
         for(int i=0; i<stockBtns.Count; i++){
-            int temp = i;
-            this.stockBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
+            int index = i;
+            this.stockBtns[index].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
                 AudioMgr.Instance.requestSfx(SfxType.sell);
-                this.sellItem(this.stockBtns[temp].crntIA.itemID);
+                this.sellItem(this.stockBtns[index].crntIA.itemID);
             });
         }
 
         for(int i=0; i<unitTgls.Count; i++){
-            int temp = i;
-            this.unitTgls[temp].OnValueChangedAsObservable().Where(x=>x).Subscribe(x =>{
-                if(temp == this.unitTgls.Count-1){
+            int index = i;
+            this.unitTgls[index].OnValueChangedAsObservable().Where(x=>x).Subscribe(x =>{
+                if(index == this.unitTgls.Count-1){
                     crntQtyUnit = GameMgr.maxItemQty;
                 }else{
-                    crntQtyUnit = (int)Mathf.Pow(10, temp);
+                    crntQtyUnit = (int)Mathf.Pow(10, index);
                 }
             });
         }

@@ -53,12 +53,12 @@ public class UpgradePnlCtrl : MonoBehaviour
     {
         for(int i= 0; i<crewBtns.Count; i++)
         {
-            int temp = i;
-            this.crewBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
+            int index = i;
+            this.crewBtns[index].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
 
                 if(WagonMgr.Instance.checkWagonUnlocked(selectedWagonID)){
-                    if(temp < selectedWA.crewList.Count){
-                        WagonMgr.Instance.showCrewPnl(selectedWagonID, temp);
+                    if(index < selectedWA.crewList.Count){
+                        WagonMgr.Instance.showCrewPnl(selectedWagonID, index);
                     }else{
                         WagonMgr.Instance.showCrewPnl(selectedWagonID, -1);
                     }
@@ -69,12 +69,12 @@ public class UpgradePnlCtrl : MonoBehaviour
 
         for(int i= 0; i<stickBtns.Count; i++)
         {
-            int temp = i;
-            this.stickBtns[temp].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
+            int index = i;
+            this.stickBtns[index].GetComponent<Button>().OnClickAsObservable().Subscribe(x =>{
 
                 if(WagonMgr.Instance.checkWagonUnlocked(selectedWagonID)){
-                    if(temp < selectedWA.stickList.Count){
-                        WagonMgr.Instance.showStickPnl(selectedWagonID, temp);
+                    if(index < selectedWA.stickList.Count){
+                        WagonMgr.Instance.showStickPnl(selectedWagonID, index);
                     }else{
                         WagonMgr.Instance.showStickPnl(selectedWagonID, -1);
                     }

@@ -1079,13 +1079,13 @@ public class WagonMgr : SingletonMonoBehaviour<WagonMgr> {
 		stickPnl.setPnl (wagonID);  // 数えなおす
 	}
 
-	public void setStickToWagon(int wagonID, int StickIndex){  // StickSelPnl
+	public void setStickToWagon(int wagonID, int stickIndex){  // StickSelPnl
 		if (wagonList [wagonID].stickList.Count >= wagonList [wagonID].stickCap) {  // 杖が満杯の場合
 			return;  
 		}
-		wagonList [wagonID].setStick (newStickList[StickIndex]);
-		stickPnl.setPnl (wagonID, newStickList[StickIndex]);
-		newStickList.Remove (newStickList[StickIndex]);
+		wagonList [wagonID].setStick (newStickList[stickIndex]);
+		stickPnl.setPnl (wagonID, newStickList[stickIndex]);
+		newStickList.Remove (newStickList[stickIndex]);
 		updateStockNum ();
 	}
 
